@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Rating-prompt button for giving a rating.
+/// </summary>
+public class Give5Button : ButtonView
+{
+}
