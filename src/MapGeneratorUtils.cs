@@ -22,12 +22,35 @@ public static class MapGeneratorUtils
 
 	private static MapModel CloneSymmetricalTilesVertical(MapModel mapModel)
 	{
-		return null;
+		return CloneSymmetricalTiles(mapModel, false);
 	}
 
 	private static MapModel CloneSymmetricalTilesHorizontal(MapModel mapModel)
 	{
-		return null;
+		return CloneSymmetricalTiles(mapModel, true);
+	}
+
+	// Adds a mirrored copy (id + cell count) of each tile of the low half. Hex odd columns sit half
+	// a row higher (see MapModel), so their copies move one row: a true mirror vertically, a mirror
+	// shifted half a row horizontally.
+	private static MapModel CloneSymmetricalTiles(MapModel mapModel, bool horizontal)
+	{
+		int steps = TileRotator.Get(mapModel.type).steps;
+		for (int x = 0; x < (horizontal ? mapModel.size.x / 2 : mapModel.size.x); x++)
+		{
+			for (int y = 0; y < (horizontal ? mapModel.size.y : mapModel.size.y / 2); y++)
+			{
+				TileModel t = mapModel.GetTile(x, y);
+				if (t != null)
+				{
+					int odd = mapModel.type == typeof(DirectionHex) ? x & 1 : 0;
+					var position = horizontal ? new Point2D(mapModel.size.x - 1 - x, y + odd) : new Point2D(x, mapModel.size.y - 1 - y - odd);
+					var connections = t.connections.ConvertAll(c => horizontal ? new Point2D(-c.x, c.y) : new Point2D(c.x, -c.y));
+					mapModel.AddTile(MapFactory.CreateTile(mapModel.type, t.id + mapModel.size.x * mapModel.size.y, position, (steps - t.rotation) % steps, connections, mapModel, t.tileType));
+				}
+			}
+		}
+		return mapModel;
 	}
 
 	private static MapModel CreateEnlargedMap(MapModel mapModel, bool symmetryVertical)

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using Firebase.DynamicLinks;
 using VELREVEL.Analytics;
+using BI.Analytics;
 using UnityEngine;
 
 namespace VELREVEL.DynamicLinks

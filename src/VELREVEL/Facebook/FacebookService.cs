@@ -1,6 +1,7 @@
 using System;
 using Facebook.Unity;
 using VELREVEL.Analytics;
+using BI.Analytics;
 using UnityEngine;
 
 namespace VELREVEL.Facebook

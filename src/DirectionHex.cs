@@ -1,0 +1,12 @@
+/// <summary>
+/// Marks the hex grid (typeof(DirectionHex)); values in clockwise order.
+/// </summary>
+public enum DirectionHex
+{
+    N,
+    NE,
+    SE,
+    S,
+    SW,
+    NW
+}

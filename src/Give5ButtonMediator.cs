@@ -1,0 +1,21 @@
+using BI.Analytics;
+using UnityEngine;
+
+/// <summary>
+/// Opens the game's store page for a rating and turns the rate prompt off for good.
+/// </summary>
+public class Give5ButtonMediator : ButtonMediator<Give5Button>
+{
+    [Inject]
+    public IPlayerSave playerSave { get; set; }
+
+    [Inject]
+    public IAnalyticsService analyticsService { get; set; }
+
+    protected override void OnClick()
+    {
+        analyticsService.ReportEvent("rateMessageGive5Clicked");
+        Application.OpenURL("market://details?id=" + Application.identifier);
+        playerSave.rateMessageEnabled = false;
+    }
+}

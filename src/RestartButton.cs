@@ -1,0 +1,6 @@
+/// <summary>
+/// Plays the current level again.
+/// </summary>
+public class RestartButton : ButtonView
+{
+}

@@ -1,0 +1,9 @@
+namespace VELREVEL.Audio
+{
+    public enum SoundToggleMode
+    {
+        Both,
+        SFX,
+        Music
+    }
+}
