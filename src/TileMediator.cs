@@ -15,6 +15,14 @@ public class TileMediator : BIMediator<TileView>, IPointerClickHandler
     [Inject]
     public GameplayWrapper gameplayWrapper { get; set; }
 
+    [Inject]
+    public ColorConfigProvider colorConfigProvider { get; set; }
+
+    public override void OnRegister()
+    {
+        view.SetTheme(currentGameplayInfo.special, colorConfigProvider.GetForegroundColor(), colorConfigProvider.GetForegroundOnColor());
+    }
+
     public void OnPointerClick(PointerEventData eventData)
     {
         // The model is won as soon as the last move is made; the won flag follows its animations.

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using DG.Tweening;
 using strange.extensions.mediation.impl;
 using UnityEngine;
@@ -22,6 +23,7 @@ public class TileView : View
     public UnityAction Lit;
 
     private ConnectionSpriteContainer sprites;
+    private bool special;
     private Color colorOff;
     private Color colorOn;
     private int steps;
@@ -34,22 +36,37 @@ public class TileView : View
     public bool hasEnergy { get; private set; }
 
     /// <summary>
-    /// baseStep is how many steps clockwise the sprite is drawn ahead of the tile's unrotated
-    /// connections; steps is 4 on square grids and 6 on hex grids.
+    /// Set by the mediator when the tile registers, before Initialize.
     /// </summary>
-    public void Initialize(int id, TileType tileType, ConnectionSpriteContainer sprites, int steps, int baseStep, Sprite iconSprite, Sprite glowSprite, Color colorOff, Color colorOn, bool tutorial)
+    public void SetTheme(bool special, Color colorOff, Color colorOn)
+    {
+        this.special = special;
+        this.colorOff = colorOff;
+        this.colorOn = colorOn;
+    }
+
+    /// <summary>
+    /// code is the sprite code of the unrotated connections. The container may hold one sprite
+    /// per shape: the code is turned clockwise until a sprite matches, and the wires are turned
+    /// back by as many steps.
+    /// </summary>
+    public void Initialize(int id, TileType tileType, ConnectionsContainer container, string code, bool tutorial)
     {
         this.id = id;
         this.tileType = tileType;
-        this.sprites = sprites;
-        this.steps = steps;
-        this.colorOff = colorOff;
-        this.colorOn = colorOn;
-        baseAngle = baseStep * 360f / steps;
+        steps = code.Length;
 
-        icon.sprite = iconSprite;
-        icon.enabled = iconSprite != null;
-        glow.sprite = glowSprite;
+        List<ConnectionSpriteContainer> list = special ? container.specialSprites : container.sprites;
+        for (int i = 0; i < steps && sprites == null; i++)
+        {
+            sprites = list.Find(s => s.code == code);
+            baseAngle = i * 360f / steps;
+            code = GameplayViewUtils.RotateSpriteCode(code);
+        }
+
+        icon.sprite = tileType == TileType.Source ? container.sourceSprite : tileType == TileType.Destination ? container.destinationSprite : tileType == TileType.Teleport ? container.teleportSprite : null;
+        icon.enabled = tileType != TileType.Standard;
+        glow.sprite = container.glowSprite;
         hint.enabled = tutorial;
     }
 

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -16,49 +15,18 @@ public class TileViewFactory : MonoBehaviour
     [SerializeField]
     private ConnectionsContainer connectionsContainer;
 
-    [Inject]
-    public CurrentGameplayInfo currentGameplayInfo { get; set; }
-
-    [Inject]
-    public ColorConfigProvider colorConfigProvider { get; set; }
-
+    /// <summary>
+    /// The tile's mediator registers inside Instantiate and gives the view its colours and the
+    /// special flag; the view then picks its sprites.
+    /// </summary>
     public TileView CreateTileView(TileModel tileModel, Transform parent, MapModel mapModel, bool tutorialTile)
     {
         TileView tileView = Instantiate(tilePrefab, parent);
         tileView.gameObject.name = "Tile" + tileModel.position.x + "_" + tileModel.position.y;
         tileView.transform.localPosition = GetTilePosition(mapModel, tileModel.position);
 
-        // The container may hold one sprite per shape: the code is turned clockwise until a sprite
-        // matches, and the view turns that sprite back by as many steps.
-        List<ConnectionSpriteContainer> sprites = currentGameplayInfo.special ? connectionsContainer.specialSprites : connectionsContainer.sprites;
         string code = GameplayViewUtils.GetConnectionsSpriteCodeFromList(tileModel.orientationType, tileModel.connections);
-        int steps = code.Length;
-        ConnectionSpriteContainer shape = null;
-        int baseStep = 0;
-
-        for (int i = 0; i < steps && shape == null; i++)
-        {
-            shape = sprites.Find(s => s.code == code);
-            baseStep = i;
-            code = GameplayViewUtils.RotateSpriteCode(code);
-        }
-
-        Sprite icon = null;
-        if (tileModel.tileType == TileType.Source)
-        {
-            icon = connectionsContainer.sourceSprite;
-        }
-        else if (tileModel.tileType == TileType.Destination)
-        {
-            icon = connectionsContainer.destinationSprite;
-        }
-        else if (tileModel.tileType == TileType.Teleport)
-        {
-            icon = connectionsContainer.teleportSprite;
-        }
-
-        tileView.Initialize(tileModel.id, tileModel.tileType, shape, steps, baseStep, icon, connectionsContainer.glowSprite,
-            colorConfigProvider.GetForegroundColor(), colorConfigProvider.GetForegroundOnColor(), tutorialTile);
+        tileView.Initialize(tileModel.id, tileModel.tileType, connectionsContainer, code, tutorialTile);
         tileView.Rotate(tileModel.rotation, true);
         tileView.AnimateEnergyChange(tileModel.hasEnergy, true);
 
@@ -69,6 +37,7 @@ public class TileViewFactory : MonoBehaviour
     {
         if (mapModel.type == typeof(DirectionHex))
         {
+            // Odd columns sit half a row higher.
             float oddShift = mapModel.size.x > 1 ? 0.5f : 0f;
             return new Vector2((position.x - (mapModel.size.x - 1) / 2f) * HEX_COLUMN, position.y + 0.5f * (position.x & 1) - (mapModel.size.y - 1 + oddShift) / 2f);
         }

@@ -26,7 +26,9 @@ namespace BI.Animation
             this.together = together;
         }
 
-        public AnimationSequence(object target)
+        // Typed as a Unity object: with object, a view would bind to the bool ctor through
+        // Object's implicit bool.
+        public AnimationSequence(UnityEngine.Object target)
         {
             this.target = target;
         }
