@@ -46,7 +46,7 @@ public static class Program
             {
                 Run(line);
             }
-            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+            catch (Exception e) when (e is FormatException || e is ArgumentException)
             {
                 Console.WriteLine(Usage);
             }
@@ -65,16 +65,16 @@ public static class Program
                 Player.Run(Number(arg));
                 break;
             case "click":
-                Act(arg, g => Player.Click(g));
+                Act(arg, g => Tap(g, () => Player.Click(g)));
                 break;
             case "press":
                 int cut = arg.LastIndexOf(' ');
-                Act(arg.Substring(0, cut), g =>
+                Act(arg.Substring(0, cut), g => Tap(g, () =>
                 {
                     Player.PointerDown(g);
                     Player.Run(Number(arg.Substring(cut + 1)));
                     Player.PointerUp(g);
-                });
+                }));
                 break;
             case "back":
                 Player.PressBack();
@@ -130,6 +130,26 @@ public static class Program
         }
     }
 
+    // As Unity's raycast: a UI object off screen, or whose graphic takes no raycasts, gets no tap.
+    static void Tap(GameObject g, Action tap)
+    {
+        string blocked = OffScreen(g) ? "off screen" : Array.Exists(g.GetComponents<Graphic>(), x => !x.raycastTarget) ? "not a raycast target" : null;
+        if (blocked != null)
+        {
+            Console.WriteLine("no tap on " + g.name + ": " + blocked);
+        }
+        else
+        {
+            tap();
+        }
+    }
+
+    static bool OffScreen(GameObject g)
+    {
+        Vector3 p = g.transform.position;
+        return g.transform is RectTransform && (p.x < 0 || p.y < 0 || p.x > Screen.width || p.y > Screen.height);
+    }
+
     // One line per active object: its name and what it shows.
     static void Dump(GameObject g, int depth)
     {
@@ -151,6 +171,14 @@ public static class Program
             }
         }
         Transform tr = g.transform;
+        if (g.GetComponent<Graphic>() != null && OffScreen(g))
+        {
+            s.Append(" offscreen");
+        }
+        if (Array.Exists(g.GetComponents<Graphic>(), x => !x.raycastTarget))
+        {
+            s.Append(" notap");
+        }
         if (Math.Abs(tr.localEulerAngles.z) > 0.01f)
         {
             s.Append(" rot=" + F(tr.localEulerAngles.z));
@@ -168,7 +196,7 @@ public static class Program
 
     static string Name(UnityEngine.Object o)
     {
-        return o ? o.name : "none";
+        return !o ? "none" : o.name != "" ? o.name : o is Sprite sprite && sprite.texture ? sprite.texture.width + "x" + sprite.texture.height : "unnamed";
     }
 
     static string F(float f)
