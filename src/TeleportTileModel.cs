@@ -36,9 +36,8 @@ public class TeleportTileModel : TileModel
 
         foreach (TeleportTileModel teleportTile in mapModel.teleportTiles)
         {
-            // Post-increment passes the current value, then bumps it, so teleports in list order
-            // get distance, distance+1, distance+2 and so on.
-            teleportTile.RecursiveCountDistance(distance++);
+            // A teleport hop counts one step, so every other teleport gets distance + 1.
+            teleportTile.RecursiveCountDistance(distance + 1);
         }
 
         return true;
