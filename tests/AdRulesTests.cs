@@ -37,7 +37,6 @@ public class AdRulesTests
         model.Initialize();
         RemoteConfig.Fetch();
         RemoteConfig.ActivateFetched();
-        Player.Run(0.2f);
         return model;
     }
 
@@ -49,6 +48,7 @@ public class AdRulesTests
         PlayerSave save = Kit.Save();
         save.SetCrossPromoClicked("com.a");
         CrossPromoModel model = StartPromo(save);
+        Player.Run(0.2f);
         Assert.True(model.isReady && model.isMiniReady);
         Assert.Equal(("com.b", 3, 1), (model.data.bundleID, model.data.sprite.texture.width, model.data.miniSprite.texture.width));
 
@@ -60,13 +60,14 @@ public class AdRulesTests
         Assert.Null(model.data);
     }
 
-    // Downloaded images are cached in the data folder and found again at the next start.
+    // Downloaded images are cached in the data folder and used at once at the next start.
     [Fact]
     public void PromoImagesComeFromTheCacheAtTheNextStart()
     {
         string dir = Kit.Fresh();
         PromoServer(dir);
         StartPromo(Kit.Save());
+        Player.Run(0.2f);
         Directory.Delete(Path.Combine(dir, "art"), true);
 
         Player.Reset();
@@ -128,10 +129,11 @@ public class AdRulesTests
         int orientations = 0;
         orientation.AddListener(() => orientations++);
         RewardedLevelsService service = Rewarded(save, info, won, orientation);
-        Player.Run(2.1f);
         won.Dispatch();
+        won.Dispatch();
+        Player.Run(1.5f);
         Assert.False(service.canShowRewardedLevel);
-        won.Dispatch();
+        Player.Run(0.6f);
         Assert.True(service.canShowRewardedLevel);
         save.maxLevelID = 2;
         Assert.False(service.canShowRewardedLevel);
@@ -167,9 +169,9 @@ public class AdRulesTests
 
         service.HandleRewardedLevelBannerShown();
         Assert.Equal((Kit.Today, 1), (save.lastRewardedLevelPlayed, save.rewardedLevelPlayedTodayCount));
-        Assert.False(service.canShowRewardedLevel);
         Player.Run(2.1f);
         won.Dispatch();
+        Assert.False(service.canShowRewardedLevel);
         won.Dispatch();
         Assert.True(service.canShowRewardedLevel);
     }

@@ -53,7 +53,7 @@ static class Kit
     }
 
     // code: one '1' per connection in sprite-code order (up, right, down, left or N, NE, SE, S, SW, NW).
-    public static TileModel Tile(MapModel map, int x, int y, string code, TileType type = TileType.Standard, int rotation = 0)
+    public static TileModel Tile(MapModel map, int x, int y, string code, TileType type = TileType.Standard)
     {
         List<Point2D> directions = TileRotator.Get(map.type).directions;
         var connections = new List<Point2D>();
@@ -64,7 +64,7 @@ static class Kit
                 connections.Add(directions[i]);
             }
         }
-        TileModel tile = MapFactory.CreateTile(map.type, x * 100 + y, new Point2D(x, y), rotation, connections, map, type);
+        TileModel tile = MapFactory.CreateTile(map.type, x * 100 + y, new Point2D(x, y), 0, connections, map, type);
         map.AddTile(tile);
         return tile;
     }

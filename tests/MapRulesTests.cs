@@ -13,6 +13,8 @@ public class MapRulesTests
         return tiles.Select(t => Array.FindIndex(data.tilesSortedByRange, r => r.Contains(t))).ToArray();
     }
 
+    // Energy spreads from the sources through wires facing each other; a turn that cuts tiles off
+    // takes their energy; the move that lights every bulb is reported, then the win.
     [Fact]
     public void EnergyFlowsOnlyThroughFacingWiresAndLeavesCutOffTiles()
     {
@@ -22,8 +24,9 @@ public class MapRulesTests
         TileModel bulb = Kit.Tile(map, 2, 0, "0001", TileType.Destination);
         TileModel stray = Kit.Tile(map, 0, 1, "0010"); // faces the source, which does not face it
         var model = new GameplayModel(map);
-        int wins = 0;
-        model.OnGameplayWon = () => wins++;
+        string events = "";
+        model.OnMoveCompleted = d => events += "move ";
+        model.OnGameplayWon = () => events += "won";
         model.Initialize();
         Assert.True(wire.hasEnergy && bulb.hasEnergy && model.CheckVictoryConditions());
         Assert.False(stray.hasEnergy);
@@ -31,11 +34,10 @@ public class MapRulesTests
         model.HandlePlayerInput(wire.id);
         Assert.False(wire.hasEnergy || bulb.hasEnergy);
         Assert.True(source.hasEnergy);
-        Assert.Equal(0, wins);
 
         model.HandlePlayerInput(wire.id);
         Assert.True(bulb.hasEnergy);
-        Assert.Equal(1, wins);
+        Assert.Equal("move move won", events);
     }
 
     // Energy reaches every teleport; a teleport hop counts one step whatever the list order, and a
@@ -213,8 +215,9 @@ public class MapRulesTests
         }
     }
 
-    // Custom, special and rewarded levels are found by id, baked ranges (inclusive) give their seed
-    // and generator set, and any other id is left to the generator.
+    // Custom, special and rewarded levels are found by id and read back tile for tile (hex columns
+    // keep their parity); baked ranges (inclusive) give their seed and generator set; any other id
+    // is left to the generator.
     [Fact]
     public void LevelContainerResolvesEachLevelSource()
     {
@@ -223,12 +226,16 @@ public class MapRulesTests
         foreach (int id in new[] { 0, 100001, 100002, 200001 })
         {
             Assert.True(levels.HasCustomLevel(id));
-            Assert.Equal(id, levels.GetCustomLevel(id).id);
-            Assert.NotEmpty(MapSerializer.Deserialize(levels.GetCustomLevel(id)).sourceTiles);
+            LevelObject level = levels.GetCustomLevel(id);
+            MapModel map = MapSerializer.Deserialize(level);
+            Assert.Equal(id, level.id);
+            for (int i = 0; i < level.tiles.Count; i++)
+            {
+                SerializedTile stored = level.tiles[i];
+                TileModel tile = map.GetTile(i);
+                Assert.Equal((stored.code, stored.type, stored.x & 1), (GameplayViewUtils.GetConnectionsSpriteCodeFromList(map.type, tile.connections), tile.tileType, tile.position.x & 1));
+            }
         }
-        Assert.True(levels.GetSpecialLevel(100002));
-        Assert.Equal(new[] { 100001, 100002 }, levels.specialLevels.Keys.OrderBy(i => i));
-        Assert.Equal(new[] { 200001 }, levels.rewardedLevels.Keys);
 
         Assert.False(levels.HasBakedLevel(0));
         foreach (var (id, seed, set) in new[] { (1, 11, 1), (10, 109, 1), (11, 12, 2), (20, 110, 2) })

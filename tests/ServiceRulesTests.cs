@@ -109,14 +109,14 @@ public class ServiceRulesTests
         Assert.Equal(5, RemoteConfig.GetInt("adFreeLevelNumber", 5));
 
         RemoteConfig.ActivateFetched();
-        Assert.Equal((9, false, 2.5f), (RemoteConfig.GetInt("adFreeLevelNumber", 5), RemoteConfig.GetBool("iapWindowEnabled", true), RemoteConfig.GetFloat("rate", 2.5f)));
+        Assert.Equal((9, false, true, 2.5f), (RemoteConfig.GetInt("adFreeLevelNumber", 5), RemoteConfig.GetBool("iapWindowEnabled", true), RemoteConfig.GetBool("sounds", true), RemoteConfig.GetFloat("rate", 2.5f)));
         RemoteConfig.Fetch();
         RemoteConfig.ActivateFetched();
         Assert.Equal(1, changes);
     }
 
-    // After one failing call remote config is left alone: every read gives its default and no
-    // fetch or activation happens.
+    // After one failing call remote config is left alone: every read gives its default and a
+    // fetched update is not activated.
     [Fact]
     public void OneFailureLatchesRemoteConfigOff()
     {
@@ -125,14 +125,13 @@ public class ServiceRulesTests
         RemoteConfig.Fetch();
         RemoteConfig.ActivateFetched();
         Assert.Equal(9, RemoteConfig.GetInt("level", 1));
-        Assert.Equal(3, RemoteConfig.GetInt("rate", 3));
-        Assert.Equal(1, RemoteConfig.GetInt("level", 1));
-
-        int changes = 0;
-        RemoteConfig.OnChange = () => changes++;
         Kit.Server(new Dictionary<string, string> { { "level", "10" } });
         RemoteConfig.Fetch();
+
+        Assert.Equal(3, RemoteConfig.GetInt("rate", 3));
+        int changes = 0;
+        RemoteConfig.OnChange = () => changes++;
         RemoteConfig.ActivateFetched();
-        Assert.Equal(0, changes);
+        Assert.Equal((0, 1), (changes, RemoteConfig.GetInt("level", 1)));
     }
 }

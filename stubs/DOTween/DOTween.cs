@@ -169,9 +169,9 @@ namespace DG.Tweening
             });
         }
 
-        public static Tween DOLocalRotate(this Transform t, Vector3 end, float duration, RotateMode mode = RotateMode.Fast)
+        public static Tween DOLocalRotate(this Transform t, Vector3 end, float duration)
         {
-            return t.DORotate(end, duration, mode);
+            return t.DORotate(end, duration, RotateMode.Fast);
         }
 
         // Works on local Euler angles (the game rotates about z only): Fast turns the short way to
@@ -188,14 +188,9 @@ namespace DG.Tweening
             });
         }
 
-        public static Tween DOColor(this Image image, Color end, float duration)
+        public static Tween DOColor(this Graphic graphic, Color end, float duration)
         {
-            return ColorTo(image, () => image.color, c => image.color = c, end, duration);
-        }
-
-        public static Tween DOColor(this Text text, Color end, float duration)
-        {
-            return ColorTo(text, () => text.color, c => text.color = c, end, duration);
+            return ColorTo(graphic, () => graphic.color, c => graphic.color = c, end, duration);
         }
 
         public static Tween DOColor(this Material material, Color end, string property, float duration)

@@ -37,7 +37,7 @@ namespace strange.extensions.context.impl
         }
     }
 
-    // Creating a context binds everything at once: core binders, mapBindings, postBindings, launch.
+    // Creating a context binds everything at once: core binders, mapBindings, postBindings.
     public class MVCSContext
     {
         public InjectionBinder injectionBinder;
@@ -50,36 +50,24 @@ namespace strange.extensions.context.impl
         {
             if (view is ContextView contextView) { contextView.context = this; }
             if (StrangeRuntime.first == null) { StrangeRuntime.first = this; }
-            addCoreComponents();
-            mapBindings();
-            postBindings();
-            launch();
-        }
-
-        protected virtual void addCoreComponents()
-        {
             injectionBinder = new InjectionBinder();
             commandBinder = new CommandBinder(this);
             mediationBinder = new MediationBinder();
+            mapBindings();
+            postBindings();
+            // Ready even when an override of postBindings skipped the base.
+            if (!ready) { Ready(); }
         }
 
         protected virtual void mapBindings() { }
 
+        protected virtual void postBindings() { Ready(); }
+
         // Bindings are complete: views that woke before now get their mediators.
-        protected virtual void postBindings()
+        private void Ready()
         {
             ready = true;
             StrangeRuntime.MediateWaiting();
-        }
-
-        // Ready even when an override of postBindings skipped the base.
-        protected virtual void launch()
-        {
-            if (!ready)
-            {
-                ready = true;
-                StrangeRuntime.MediateWaiting();
-            }
         }
 
         // Adds the mediator bound to the view's exact type, injects it (the view fills properties

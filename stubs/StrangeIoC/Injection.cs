@@ -50,7 +50,6 @@ namespace strange.extensions.injector.api
     {
         private readonly InjectionBinder binder;
         private readonly Type type;
-        private Type implementation;
         private object value;
         private bool hasValue;
         private bool singleton;
@@ -59,12 +58,6 @@ namespace strange.extensions.injector.api
         {
             this.binder = binder;
             this.type = type;
-        }
-
-        public InjectionBinding To<T>()
-        {
-            implementation = typeof(T);
-            return this;
         }
 
         public InjectionBinding ToSingleton()
@@ -92,7 +85,7 @@ namespace strange.extensions.injector.api
         internal object Resolve()
         {
             if (hasValue) { return value; }
-            object o = Activator.CreateInstance(implementation ?? type, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DoNotWrapExceptions, null, null, null);
+            object o = Activator.CreateInstance(type, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DoNotWrapExceptions, null, null, null);
             if (singleton)
             {
                 value = o;

@@ -55,14 +55,6 @@ namespace strange.extensions.signal.impl
     {
         private Action<T, U> listeners;
 
-        public void AddListener(Action<T, U> listener)
-        {
-            listeners -= listener;
-            listeners += listener;
-        }
-
-        public void RemoveListener(Action<T, U> listener) { listeners -= listener; }
-
         public void Dispatch(T first, U second) { listeners?.Invoke(first, second); }
 
         Type[] IPayloadSignal.PayloadTypes => new[] { typeof(T), typeof(U) };

@@ -10,8 +10,6 @@ namespace UTNotifications
     {
         public int id;
         public string title;
-        public string text;
-        public DateTime triggerDateTime;
     }
 
     public class Manager
@@ -25,16 +23,15 @@ namespace UTNotifications
 
         public IReadOnlyList<ReceivedNotification> scheduled => list;
 
-        public bool Initialize(bool willHandleReceivedNotifications, int startId, bool incrementalId)
+        public void Initialize(bool willHandleReceivedNotifications, int startId, bool incrementalId)
         {
             Debug.Log("[UTNotifications] initialized");
-            return true;
         }
 
         public void ScheduleNotification(DateTime triggerDateTime, string title, string text, int id, IDictionary<string, string> userData, string notificationProfile)
         {
             list.RemoveAll(n => n.id == id);
-            list.Add(new ReceivedNotification { id = id, title = title, text = text, triggerDateTime = triggerDateTime });
+            list.Add(new ReceivedNotification { id = id, title = title });
             Debug.Log("[UTNotifications] scheduled " + id + " at " + triggerDateTime + (notificationProfile != null ? " (" + notificationProfile + ")" : "")
                 + ": " + title + " / " + text + "; scheduled ids: " + string.Join(", ", list.ConvertAll(n => n.id.ToString())));
         }
@@ -51,18 +48,17 @@ namespace UTNotifications
         }
 
         // The player taps a scheduled notification: it leaves the list and the click is reported.
-        public static bool Click(int id)
+        public static void Click(int id)
         {
             var n = Instance.list.Find(x => x.id == id);
             if (n == null)
             {
                 Debug.Log("[UTNotifications] no scheduled notification " + id);
-                return false;
+                return;
             }
             instance.list.Remove(n);
             Debug.Log("[UTNotifications] clicked " + id);
             instance.OnNotificationClicked?.Invoke(n);
-            return true;
         }
 
         internal static void Reset()

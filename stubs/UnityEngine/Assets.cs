@@ -1,5 +1,6 @@
-// Stand-in for Unity's assets and downloads: Texture2D, Sprite, TextAsset, Font, WWW, Networking.UnityWebRequest.
+// Stand-in for Unity's assets and downloads: Texture2D, Sprite, TextAsset, Font, WWW.
 using System;
+using System.Collections;
 using System.IO;
 using System.IO.Compression;
 using System.Net.Http;
@@ -8,7 +9,7 @@ using System.Text;
 namespace UnityEngine
 {
     public enum TextureFormat { RGB24 = 3 }
-    public enum FilterMode { Point, Bilinear }
+    public enum FilterMode { Bilinear }
 
     public sealed class Texture2D : Object
     {
@@ -19,7 +20,7 @@ namespace UnityEngine
 
         public int width { get; private set; }
         public int height { get; private set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+        public FilterMode filterMode { get; set; }
 
         // Keeps a PNG or JPEG as it is; the size comes from its header. Other data is refused.
         public bool LoadImage(byte[] bytes)
@@ -86,12 +87,10 @@ namespace UnityEngine
         Sprite() { }
 
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture ? texture.name : "" };
+            return new Sprite { texture = texture, name = texture ? texture.name : "" };
         }
     }
 
@@ -101,94 +100,45 @@ namespace UnityEngine
         public string text { get; private set; }
     }
 
-    public sealed class Font : Object
-    {
-        Font() { }
-    }
+    public sealed class Font : Object { }
 
-    // Fetched at once when made, so isDone is always true.
-    public class WWW : CustomYieldInstruction
+    // Fetched at once when made, so isDone is always true. In a coroutine it is a nested IEnumerator
+    // that is resumed each frame while it is not done.
+    public class WWW : IEnumerator
     {
+        static readonly HttpClient http = new HttpClient();
+
         public WWW(string url)
         {
-            bytes = Net.Get(url, out var e, out _);
-            error = e;
+            try
+            {
+                var u = new Uri(url);
+                if (u.IsFile) bytes = File.ReadAllBytes(u.LocalPath);
+                else if (u.Scheme != "http" || !u.IsLoopback) error = "Cannot connect to destination host (only file:// and loopback http:// are served)";
+                else if (Application.internetReachability == NetworkReachability.NotReachable) error = "Cannot resolve destination host";
+                else
+                {
+                    var r = http.GetAsync(u).GetAwaiter().GetResult();
+                    if (!r.IsSuccessStatusCode) error = "HTTP/1.1 " + (int)r.StatusCode + " " + r.ReasonPhrase;
+                    bytes = r.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
+                }
+            }
+            catch (Exception e) { error = e.Message; }
         }
 
         public bool isDone { get { return true; } }
         public string error { get; }
         public byte[] bytes { get; }
-        public override bool keepWaiting { get { return !isDone; } }
+        public object Current { get { return null; } }
+        public bool MoveNext() { return !isDone; }
+        public void Reset() { }
 
         public void LoadImageIntoTexture(Texture2D texture) { if (bytes != null) texture.LoadImage(bytes); }
     }
-
-    internal static class Net
-    {
-        static readonly HttpClient http = new HttpClient();
-
-        internal static byte[] Get(string url, out string error, out long code)
-        {
-            error = null;
-            code = 0;
-            try
-            {
-                var u = new Uri(url);
-                if (u.IsFile)
-                {
-                    var b = File.ReadAllBytes(u.LocalPath);
-                    code = 200;
-                    return b;
-                }
-                if (u.Scheme != "http" || !u.IsLoopback) error = "Cannot connect to destination host (only file:// and loopback http:// are served)";
-                else if (Application.internetReachability == NetworkReachability.NotReachable) error = "Cannot resolve destination host";
-                else
-                {
-                    var r = http.GetAsync(u).GetAwaiter().GetResult();
-                    code = (long)r.StatusCode;
-                    if (!r.IsSuccessStatusCode) error = "HTTP/1.1 " + code + " " + r.ReasonPhrase;
-                    return r.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
-                }
-            }
-            catch (Exception e) { error = e.Message; }
-            return null;
-        }
-    }
 }
 
+// The cross-promo code has a using directive for this namespace but calls nothing in it.
 namespace UnityEngine.Networking
 {
-    public class DownloadHandler
-    {
-        public byte[] data { get; internal set; }
-        public string text { get { return data == null ? null : Encoding.UTF8.GetString(data); } }
-    }
-
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
-
-    // Sent at once: SendWebRequest returns a finished operation.
-    public class UnityWebRequest : IDisposable
-    {
-        public string url { get; set; }
-        public bool isDone { get; private set; }
-        public string error { get; private set; }
-        public long responseCode { get; private set; }
-        public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
-
-        public static UnityWebRequest Get(string uri) { return new UnityWebRequest { url = uri }; }
-
-        public UnityWebRequestAsyncOperation SendWebRequest()
-        {
-            downloadHandler.data = Net.Get(url, out var e, out var c);
-            error = e;
-            responseCode = c;
-            isDone = true;
-            return new UnityWebRequestAsyncOperation { webRequest = this, isDone = true };
-        }
-
-        public void Dispose() { }
-    }
+    internal class UnityWebRequest { }
 }

@@ -9,9 +9,8 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        float? mAspect;
 
-        public float aspect { get { return mAspect ?? (float)Screen.width / Screen.height; } set { mAspect = value; } }
+        public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         // The first enabled camera on an active object.
         public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled); } }
@@ -38,7 +37,6 @@ namespace UnityEngine
         internal Material() { }
         public Material(Material source) { name = source.name; colors = new Dictionary<string, Color>(source.colors); }
 
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Color GetColor(string name) { return colors.TryGetValue(name, out var c) ? c : default(Color); }
         public void SetColor(string name, Color value) { colors[name] = value; }
     }
@@ -58,7 +56,6 @@ namespace UnityEngine
                 own = true;
                 return sharedMaterial;
             }
-            set { sharedMaterial = value; own = true; }
         }
     }
 
@@ -68,23 +65,15 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    public class SpriteMask : Renderer
-    {
-        public Sprite sprite;
-    }
+    public class SpriteMask : Renderer { }
 
     public class MeshRenderer : Renderer { }
 
-    public class Collider2D : Behaviour { }
+    public class CircleCollider2D : Behaviour { }
 
-    public class CircleCollider2D : Collider2D
+    public class BoxCollider2D : Behaviour
     {
-        public float radius = 0.5f;
-    }
-
-    public class BoxCollider2D : Collider2D
-    {
-        public Vector2 size = Vector2.one;
+        public Vector2 size;
     }
 
     public sealed class CanvasGroup : Behaviour
@@ -92,10 +81,7 @@ namespace UnityEngine
         public float alpha = 1;
     }
 
-    public sealed class AudioClip : Object
-    {
-        AudioClip() { }
-    }
+    public sealed class AudioClip : Object { }
 
     public sealed class AudioSource : Behaviour
     {
@@ -109,15 +95,8 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
-    public sealed class AudioMixer : Object
-    {
-        AudioMixer() { }
-    }
-
     public sealed class AudioMixerSnapshot : Object
     {
-        AudioMixerSnapshot() { }
-
         public void TransitionTo(float timeToReach) { Console.WriteLine("AudioMixerSnapshot " + name + " TransitionTo " + Mathf.F(timeToReach)); }
     }
 }

@@ -28,9 +28,9 @@ namespace UnityEngine
             catch (JsonException e) { throw new ArgumentException("JSON parse error: " + e.Message, e); }
         }
 
-        public static string ToJson(object obj, bool prettyPrint = false)
+        public static string ToJson(object obj)
         {
-            return obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, Serialization.settings);
+            return obj == null ? "" : JsonConvert.SerializeObject(obj, Formatting.None, Serialization.settings);
         }
     }
 

@@ -25,7 +25,6 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Player.Clone(original, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Player.Clone(original, parent); }
 
         // Takes effect at the end of the frame: OnDisable and OnDestroy run then.
@@ -57,8 +56,6 @@ namespace UnityEngine
         internal bool self = true;
         Transform tr;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -70,7 +67,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return tr; } }
-        public bool activeSelf { get { return self; } }
         public bool activeInHierarchy { get { return self && !destroyed && (tr.p == null || tr.p.gameObject.activeInHierarchy); } }
 
         public void SetActive(bool value)
@@ -116,27 +112,15 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
-        IEnumerable<GameObject> Tree(bool inactive)
+        IEnumerable<GameObject> Tree()
         {
-            if (!inactive && !activeInHierarchy) yield break;
+            if (!activeInHierarchy) yield break;
             yield return this;
             foreach (var t in tr.children.ToArray())
-                foreach (var g in t.gameObject.Tree(inactive)) yield return g;
+                foreach (var g in t.gameObject.Tree()) yield return g;
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return Tree(includeInactive).SelectMany(g => g.components).OfType<T>().ToArray();
-        }
-
-        public T GetComponentInParent<T>(bool includeInactive = false)
-        {
-            for (var t = tr; t != null; t = t.p)
-                if (includeInactive || t.gameObject.activeInHierarchy)
-                    foreach (var c in t.gameObject.components) if (c is T x) return x;
-            return default(T);
-        }
+        public T[] GetComponentsInChildren<T>() { return Tree().SelectMany(g => g.components).OfType<T>().ToArray(); }
 
         // "a/b/c" names an object by its last names up the tree; a leading '/' asks for a root. Active objects only.
         public static GameObject Find(string name)
@@ -160,10 +144,14 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>(bool includeInactive = false) { return go.GetComponentInParent<T>(includeInactive); }
+
+        public T GetComponentInParent<T>()
+        {
+            for (var t = transform; t != null; t = t.p)
+                if (t.gameObject.activeInHierarchy)
+                    foreach (var c in t.gameObject.components) if (c is T x) return x;
+            return default(T);
+        }
     }
 
     public class Behaviour : Component
@@ -230,29 +218,13 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    // A nested IEnumerator in a coroutine: it is resumed each frame while keepWaiting.
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; }
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();

@@ -109,39 +109,32 @@ namespace UnityEngine
         }
 
         // Pointer events go to the components of the object itself. A release after a press on the
-        // same object is also a click, as in Unity. Without a position, the object's screen point is used.
-        public static void Click(GameObject target, Vector2? position = null)
+        // same object is also a click, as in Unity. The press is at the object's screen point.
+        public static void Click(GameObject target)
         {
-            PointerDown(target, position);
+            PointerDown(target);
             PointerUp(target);
         }
 
-        public static void PointerDown(GameObject target, Vector2? position = null)
+        public static void PointerDown(GameObject target)
         {
-            var d = new PointerEventData(EventSystem.current);
-            d.position = d.pressPosition = position ?? ScreenPoint(target);
-            presses[target] = d;
+            var d = presses[target] = Press(target);
             ExecuteEvents.Execute(target, d, ExecuteEvents.pointerDownHandler);
         }
 
         public static void PointerUp(GameObject target)
         {
             bool pressed = presses.Remove(target, out var d);
-            if (!pressed)
-            {
-                d = new PointerEventData(EventSystem.current);
-                d.position = d.pressPosition = ScreenPoint(target);
-            }
-            ExecuteEvents.Execute(target, d, ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.Execute(target, d ?? Press(target), ExecuteEvents.pointerUpHandler);
             if (pressed) ExecuteEvents.Execute(target, d, ExecuteEvents.pointerClickHandler);
         }
 
         // UI objects (RectTransform) are taken to be laid out in screen pixels; others go through Camera.main.
-        static Vector2 ScreenPoint(GameObject g)
+        static PointerEventData Press(GameObject g)
         {
             var p = g.transform.position;
             var cam = Camera.main;
-            return g.transform is RectTransform || !cam ? (Vector2)p : cam.WorldToScreenPoint(p);
+            return new PointerEventData(EventSystem.current) { pressPosition = g.transform is RectTransform || !cam ? (Vector2)p : cam.WorldToScreenPoint(p) };
         }
 
         // Most-derived declaration of a method, private included, below MonoBehaviour/ScriptableObject.
@@ -179,7 +172,15 @@ namespace UnityEngine
         {
             b.awoken = true;
             Send(b, "Awake");
-            if (b.enabled && !b.onEnabled && !b.destroyed && b.gameObject.activeInHierarchy) { b.onEnabled = true; Send(b, "OnEnable"); }
+            if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Tell(b, true);
+        }
+
+        // Sends OnEnable or OnDisable when that changes what the behaviour was last told.
+        static void Tell(MonoBehaviour b, bool on)
+        {
+            if (b.onEnabled == on) return;
+            b.onEnabled = on;
+            Send(b, on ? "OnEnable" : "OnDisable");
         }
 
         // Wakes the deferred behaviours from index 'from' on, in creation order, once nothing suppresses them.
@@ -196,9 +197,7 @@ namespace UnityEngine
 
         internal static void EnabledChanged(MonoBehaviour b)
         {
-            if (!b.awoken || b.destroyed || !b.gameObject.activeInHierarchy || b.enabled == b.onEnabled) return;
-            b.onEnabled = b.enabled;
-            Send(b, b.enabled ? "OnEnable" : "OnDisable");
+            if (b.awoken && !b.destroyed && b.gameObject.activeInHierarchy) Tell(b, b.enabled);
         }
 
         internal static void ActiveChanged(GameObject g, bool active)
@@ -208,11 +207,11 @@ namespace UnityEngine
                 if (!(c is MonoBehaviour b) || b.destroyed) continue;
                 if (!active)
                 {
-                    if (b.onEnabled) { b.onEnabled = false; Send(b, "OnDisable"); }
+                    Tell(b, false);
                     b.StopAllCoroutines();
                 }
                 else if (!b.awoken) { if (!b.deferred) Wake(b); }
-                else if (b.enabled && !b.onEnabled) { b.onEnabled = true; Send(b, "OnEnable"); }
+                else if (b.enabled) Tell(b, true);
             }
             foreach (var t in g.transform.children.ToArray()) if (t.gameObject.self) ActiveChanged(t.gameObject, active);
         }
@@ -242,7 +241,7 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour b)
                 {
-                    if (b.onEnabled) { b.onEnabled = false; Send(b, "OnDisable"); }
+                    Tell(b, false);
                     Ended(b);
                 }
                 c.gameObject.components.Remove(c);

@@ -20,7 +20,6 @@ namespace UnityEngine
         internal static int frame;
         internal static double now { get { return frame / 30.0; } }
         public static float deltaTime { get { return 1f / 30; } }
-        public static float time { get { return (float)now; } }
         public static float realtimeSinceStartup { get { return (float)now; } }
         public static int frameCount { get { return frame; } }
     }
@@ -31,7 +30,7 @@ namespace UnityEngine
         public static int height { get; set; } = 1920;
     }
 
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
@@ -39,7 +38,7 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -56,23 +55,15 @@ namespace UnityEngine
             set { path = value; PlayerPrefs.Forget(); }
         }
 
-        public static string identifier { get; set; } = "com.example.game";
+        public static string identifier { get; } = "com.example.game";
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static event Action quitting;
 
         public static void OpenURL(string url) { Console.WriteLine("OpenURL " + url); }
-
-        public static void Quit()
-        {
-            Console.WriteLine("Quit");
-            quitting?.Invoke();
-        }
 
         internal static void Reset()
         {
             path = null;
             internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            quitting = null;
         }
     }
 
@@ -101,7 +92,7 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) { return Data.TryGetValue(key, out var v) && v is long l ? (int)l : defaultValue; }
         public static void SetInt(string key, int value) { Set(key, (long)value); }
-        public static string GetString(string key, string defaultValue = "") { return Data.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
+        public static string GetString(string key) { return Data.TryGetValue(key, out var v) && v is string s ? s : ""; }
         public static void SetString(string key, string value) { Set(key, value); }
         public static bool HasKey(string key) { return Data.ContainsKey(key); }
     }

@@ -32,7 +32,6 @@ namespace UnityEngine
             set { lr = p ? Quaternion.Inverse(p.rotation) * value : value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return p ? Vector3.Scale(p.lossyScale, ls) : ls; } }
 
         public Vector3 TransformPoint(Vector3 v)
@@ -50,22 +49,11 @@ namespace UnityEngine
 
         static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
-        public Transform parent { get { return p; } set { SetParent(value); } }
         public Transform root { get { return p ? p.root : this; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (!p) return;
-            p.children.Remove(this);
-            p.children.Insert(Mathf.Clamp(index, 0, p.children.Count), this);
-        }
 
         public bool IsChildOf(Transform other) { return this == other || (p && p.IsChildOf(other)); }
-
-        public void SetParent(Transform parent) { SetParent(parent, true); }
 
         public void SetParent(Transform parent, bool worldPositionStays)
         {
@@ -106,17 +94,16 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
 
-    // Without a layout system the rect is sizeDelta around the pivot.
+    // Without a layout system the rect's size is sizeDelta.
     public sealed class RectTransform : Transform
     {
         public enum Axis { Horizontal, Vertical }
 
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
         internal RectTransform() { }
 
-        public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
+        public Rect rect { get { return new Rect(0, 0, sizeDelta.x, sizeDelta.y); } }
 
         public void SetSizeWithCurrentAnchors(Axis axis, float size)
         {
