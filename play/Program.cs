@@ -133,7 +133,7 @@ public static class Program
     // As Unity's raycast: a UI object off screen, or whose graphic takes no raycasts, gets no tap.
     static void Tap(GameObject g, Action tap)
     {
-        string blocked = OffScreen(g) ? "off screen" : Array.Exists(g.GetComponents<Graphic>(), x => !x.raycastTarget) ? "not a raycast target" : null;
+        string blocked = OffScreen(g) ? "off screen" : NoRaycast(g) ? "not a raycast target" : null;
         if (blocked != null)
         {
             Console.WriteLine("no tap on " + g.name + ": " + blocked);
@@ -148,6 +148,11 @@ public static class Program
     {
         Vector3 p = g.transform.position;
         return g.transform is RectTransform && (p.x < 0 || p.y < 0 || p.x > Screen.width || p.y > Screen.height);
+    }
+
+    static bool NoRaycast(GameObject g)
+    {
+        return Array.Exists(g.GetComponents<Graphic>(), x => !x.raycastTarget);
     }
 
     // One line per active object: its name and what it shows.
@@ -175,7 +180,7 @@ public static class Program
         {
             s.Append(" offscreen");
         }
-        if (Array.Exists(g.GetComponents<Graphic>(), x => !x.raycastTarget))
+        if (NoRaycast(g))
         {
             s.Append(" notap");
         }

@@ -37,10 +37,11 @@ public abstract class AndroidNativeButton : MonoBehaviour
             return;
         }
         if (handledFrame == Time.frameCount)
+        {
             return;
+        }
         handledFrame = Time.frameCount;
 
-        enabledButtons.RemoveAll(b => b == null);
         AndroidNativeButton target = null;
         int best = 0;
         foreach (var button in enabledButtons)

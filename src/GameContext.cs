@@ -36,9 +36,9 @@ public class GameContext : BIContext
         BindValue<BI.Ads.IAdService>(mainAdService);
         BindValue<BI.Analytics.IAnalyticsService>(new BI.Analytics.AnalyticsService());
         BindValue(new BI.Social.SocialService());
-        BindValue(new PurchaseService());
 
         BindSingleton<CurrentGameplayInfo>();
+        BindSingleton<PurchaseService>();
         BindSingleton<GameplayWrapper>();
         BindSingleton<CrossPromoModel>();
         BindSingleton<TouchPositionContainer>();
@@ -88,7 +88,6 @@ public class GameContext : BIContext
         // by hand before use.
         Inject(playerSave);
         Inject(injectionBinder.GetInstance<ColorConfigProvider>());
-        Inject(injectionBinder.GetInstance<PurchaseService>());
 
         injectionBinder.GetInstance<InitializePlayerSaveSignal>().Dispatch();
         injectionBinder.GetInstance<CurrentGameplayInfo>().Initialize(playerSave.maxLevelID);

@@ -19,7 +19,7 @@ public class GameContextView : BIContextView<GameContext>
     {
         if (focus)
         {
-            (context as GameContext).injectionBinder.GetInstance<TryShowAdSignal>().Dispatch(true);
+            context.injectionBinder.GetInstance<TryShowAdSignal>().Dispatch(true);
         }
     }
 }

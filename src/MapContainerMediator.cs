@@ -47,7 +47,6 @@ public class MapContainerMediator : BIMediator<MapContainerView>
 
     private void OnStartGameplay()
     {
-        view.SetMapView(null);
         view.SetMapView(mapViewFactory.CreateMapView(gameplayWrapper.mapModel, view.transform));
 
         mapViewCreatedSignal.Dispatch(view.mapView);

@@ -12,21 +12,16 @@ public class RemoveAdsButtonMediator : ButtonMediator<RemoveAdsButton>
     [Inject]
     public OnPlayerSaveChangeSignal onPlayerSaveChangeSignal { get; set; }
 
-    [Inject]
-    public IAPTransactionCompletedSignal transactionCompletedSignal { get; set; }
-
     public override void OnRegister()
     {
-        // A purchase here or a save merged from another device can both set noAds.
+        // Setting noAds (a purchase here or a save merged from another device) changes the save.
         onPlayerSaveChangeSignal.AddListener(Refresh);
-        transactionCompletedSignal.AddListener(Refresh);
         Refresh();
     }
 
     public override void OnRemove()
     {
         onPlayerSaveChangeSignal.RemoveListener(Refresh);
-        transactionCompletedSignal.RemoveListener(Refresh);
     }
 
     protected override void OnClick()

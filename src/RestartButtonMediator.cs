@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Loads the current level again. Like the other UI buttons it locks when a level starts loading
-/// and unlocks when the map load animation completes.
+/// Loads the current level again. Its UIButtonView's mediator locks it while a level loads.
 /// </summary>
 public class RestartButtonMediator : ButtonMediator<RestartButton>
 {
@@ -10,32 +9,7 @@ public class RestartButtonMediator : ButtonMediator<RestartButton>
     public LevelOrientationSignal levelOrientationSignal { get; set; }
 
     [Inject]
-    public MapViewLoadAnimationCompleteSignal mapViewLoadAnimationCompleteSignal { get; set; }
-
-    [Inject]
     public TouchPositionContainer touchPositionContainer { get; set; }
-
-    public override void OnRegister()
-    {
-        levelOrientationSignal.AddListener(Lock);
-        mapViewLoadAnimationCompleteSignal.AddListener(Unlock);
-    }
-
-    public override void OnRemove()
-    {
-        levelOrientationSignal.RemoveListener(Lock);
-        mapViewLoadAnimationCompleteSignal.RemoveListener(Unlock);
-    }
-
-    private void Lock()
-    {
-        view.button.interactable = false;
-    }
-
-    private void Unlock()
-    {
-        view.button.interactable = true;
-    }
 
     protected override void OnClick()
     {

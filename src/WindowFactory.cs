@@ -39,12 +39,12 @@ public class WindowFactory : MonoBehaviour
     }
 
     /// <summary>
-    /// Without a text the window shows the localized sign-in error.
+    /// Shows the localized sign-in error.
     /// </summary>
-    public InfoWindow CreateErrorWindow(string text = null)
+    public InfoWindow CreateErrorWindow()
     {
         InfoWindow window = Instantiate(errorWindowPrefab, canvas);
-        window.Initialize(text ?? LocalizationService.GetLocalization("error_signin"));
+        window.Initialize(LocalizationService.GetLocalization("error_signin"));
         return window;
     }
 

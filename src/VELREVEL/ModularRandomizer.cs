@@ -13,7 +13,7 @@ namespace VELREVEL
         private float[] cumulative;
 
         /// <summary>
-        /// mode, extra and flag are settings of other randomizer modes; only weight counts here.
+        /// Only weight is used; mode, extra and flag do not change the pick.
         /// </summary>
         public void Add(T item, int mode, float weight, int extra, bool flag)
         {

@@ -1,23 +1,10 @@
 namespace BI.Common
 {
     /// <summary>
-    /// The studio's log calls, written to UnityEngine.Debug.
+    /// The studio's log class. Only TileAnimationFactory names it (aliased as Debug) and it logs
+    /// nothing through it, so the class has no members.
     /// </summary>
     public static class BIDebug
     {
-        public static void Log(string message)
-        {
-            UnityEngine.Debug.Log(message);
-        }
-
-        public static void LogWarning(string message)
-        {
-            UnityEngine.Debug.LogWarning(message);
-        }
-
-        public static void LogError(string message)
-        {
-            UnityEngine.Debug.LogError(message);
-        }
     }
 }

@@ -34,7 +34,7 @@ namespace BI.Save
                 loaded(null);
                 return;
             }
-            PlayGamesPlatform.ReadSavedGame(key, (ok, bytes) => loaded(ok ? Unpack(bytes) : null));
+            Read(loaded);
         }
 
         public void Save(string data)
@@ -51,15 +51,19 @@ namespace BI.Save
             pendingLoad = null;
             if (loaded != null)
             {
-                PlayGamesPlatform.ReadSavedGame(key, (ok, bytes) =>
+                Read(data =>
                 {
-                    string data = ok ? Unpack(bytes) : null;
                     if (data != null)
                     {
                         loaded(data);
                     }
                 });
             }
+        }
+
+        private void Read(UnityAction<string> loaded)
+        {
+            PlayGamesPlatform.ReadSavedGame(key, (ok, bytes) => loaded(ok ? Unpack(bytes) : null));
         }
 
         private string Unpack(byte[] bytes)

@@ -12,8 +12,6 @@ namespace BI.Social
         public event UnityAction OnAuthenticateSuccess;
         public event UnityAction OnAuthenticateError;
 
-        public bool isAuthenticated => PlayGamesPlatform.isAuthenticated;
-
         public void Authenticate()
         {
             SignIn(null);

@@ -9,11 +9,6 @@ namespace BI.Windows
     /// </summary>
     public class Window : View
     {
-        protected override void Start()
-        {
-            base.Start();
-        }
-
         protected virtual IWindowAnimation GetAnimation()
         {
             return null;

@@ -25,23 +25,17 @@ namespace BI.Windows
         {
             transform.DOKill();
             transform.localScale = Vector3.one * HiddenScale;
-            if (canvasGroup != null)
-            {
-                canvasGroup.DOKill();
-                canvasGroup.alpha = 0f;
-                canvasGroup.DOFade(1f, Duration).SetEase(Ease.OutCubic);
-            }
+            canvasGroup.DOKill();
+            canvasGroup.alpha = 0f;
+            canvasGroup.DOFade(1f, Duration).SetEase(Ease.OutCubic);
             transform.DOScale(1f, Duration).SetEase(Ease.OutBack).OnComplete(() => done?.Invoke());
         }
 
         public void Hide(Action done)
         {
             transform.DOKill();
-            if (canvasGroup != null)
-            {
-                canvasGroup.DOKill();
-                canvasGroup.DOFade(0f, Duration).SetEase(Ease.InCubic);
-            }
+            canvasGroup.DOKill();
+            canvasGroup.DOFade(0f, Duration).SetEase(Ease.InCubic);
             transform.DOScale(HiddenScale, Duration).SetEase(Ease.InBack).OnComplete(() => done?.Invoke());
         }
     }

@@ -11,18 +11,24 @@ namespace VELREVEL.Analytics
         public static string GetQueryValue(string urlOrQuery, string key)
         {
             if (string.IsNullOrEmpty(urlOrQuery))
+            {
                 return string.Empty;
+            }
 
             string query = urlOrQuery.Substring(urlOrQuery.IndexOf('?') + 1);
             int fragment = query.IndexOf('#');
             if (fragment >= 0)
+            {
                 query = query.Substring(0, fragment);
+            }
 
             foreach (string pair in query.Split('&'))
             {
                 int eq = pair.IndexOf('=');
                 if (WebUtility.UrlDecode(eq < 0 ? pair : pair.Substring(0, eq)) == key)
+                {
                     return eq < 0 ? string.Empty : WebUtility.UrlDecode(pair.Substring(eq + 1));
+                }
             }
             return string.Empty;
         }
