@@ -144,13 +144,13 @@ public static class Program
         }
     }
 
-    static bool OffScreen(GameObject g)
+    public static bool OffScreen(GameObject g)
     {
         Vector3 p = g.transform.position;
         return g.transform is RectTransform && (p.x < 0 || p.y < 0 || p.x > Screen.width || p.y > Screen.height);
     }
 
-    static bool NoRaycast(GameObject g)
+    public static bool NoRaycast(GameObject g)
     {
         return Array.Exists(g.GetComponents<Graphic>(), x => !x.raycastTarget);
     }

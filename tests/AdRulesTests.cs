@@ -103,7 +103,7 @@ public class AdRulesTests
         var parameters = ScriptableObject.CreateInstance<RewardedLevelsParameters>();
         parameters.rewardedLevelsEnabled = parameters.dailyLimitEnabled = parameters.cooldownInSecondsEnabled = parameters.cooldownInLevelsEnabled = true;
         (parameters.dailyLimit, parameters.cooldownInSeconds, parameters.cooldownInLevels, parameters.rewardedLevelsFreeLevelNumber) = (3, 2, 2, 3);
-        var service = Kit.Set(new GameObject("Rewarded").AddComponent<RewardedLevelsService>(), "parameters", parameters);
+        var service = Scenes.Set(new GameObject("Rewarded").AddComponent<RewardedLevelsService>(), "parameters", parameters);
         service.levelContainer = Kit.Levels();
         service.playerSave = save;
         service.gameplayModelWonSignal = won;
@@ -182,7 +182,7 @@ public class AdRulesTests
     {
         var parameters = ScriptableObject.CreateInstance<GeneralParameters>();
         (parameters.adRate, parameters.adFreeLevelNumber, parameters.iapWindowEnabled, parameters.iapWindowFreeLevelNumber) = (adRate, 5, true, 8);
-        var provider = Kit.Set(new GameObject("Services").AddComponent<GeneralParametersProvider>(), "mGeneralParameters", parameters);
+        var provider = Scenes.Set(new GameObject("Services").AddComponent<GeneralParametersProvider>(), "mGeneralParameters", parameters);
         var ads = new MainAdService();
         provider.Intialize(ads);
         var prefabs = new GameObject("Prefabs");
@@ -193,7 +193,7 @@ public class AdRulesTests
         iap.transform.SetParent(prefabs.transform, false);
         iap.AddComponent<CanvasGroup>();
         canvas = new GameObject("Canvas").transform;
-        var windows = Kit.Set(new GameObject("Windows").AddComponent<WindowFactory>(), "canvas", canvas, "rateMessageWindowPrefab", rate.AddComponent<Window>(), "iapWindowPrefab", iap.AddComponent<IAPWindow>());
+        var windows = Scenes.Set(new GameObject("Windows").AddComponent<WindowFactory>(), "canvas", canvas, "rateMessageWindowPrefab", rate.AddComponent<Window>(), "iapWindowPrefab", iap.AddComponent<IAPWindow>());
         return new TryShowAdCommand { playerSave = save, generalParametersProvider = provider, adService = ads, analyticsService = new AnalyticsService(), windowFactory = windows };
     }
 

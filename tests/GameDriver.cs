@@ -54,9 +54,8 @@ static class Game
     public static void Tap(GameObject g, float wait = 0.5f)
     {
         Assert.True(g != null && g.activeInHierarchy, "no active object to tap");
-        Vector3 p = g.transform.position;
-        Assert.False(g.transform is RectTransform && (p.x < 0 || p.y < 0 || p.x > Screen.width || p.y > Screen.height), g.name + " is off screen");
-        Assert.True(g.GetComponents<Graphic>().All(x => x.raycastTarget), g.name + " takes no taps");
+        Assert.False(Program.OffScreen(g), g.name + " is off screen");
+        Assert.False(Program.NoRaycast(g), g.name + " takes no taps");
         Player.Click(g);
         Player.Run(wait);
     }

@@ -26,21 +26,6 @@ static class Kit
         return dir;
     }
 
-    // Sets fields by name (private ones included): Set(obj, "a", 1, "b", 2).
-    public static T Set<T>(T obj, params object[] pairs)
-    {
-        for (int i = 0; i < pairs.Length; i += 2)
-        {
-            FieldInfo field = null;
-            for (Type t = obj.GetType(); field == null; t = t.BaseType)
-            {
-                field = t.GetField((string)pairs[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            }
-            field.SetValue(obj, pairs[i + 1]);
-        }
-        return obj;
-    }
-
     // The remote config stand-in's server: key/value strings in the data folder.
     public static void Server(object values)
     {

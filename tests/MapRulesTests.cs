@@ -164,7 +164,7 @@ public class MapRulesTests
             new MapGeneratorParameters { width = 3, height = 4, sources = 1, bulbs = 3, fill = 0.8f, symmetric = true },
             new MapGeneratorParameters { width = 5, height = 3, hex = true, sources = 1, bulbs = 4, teleports = 2, fill = 0.8f, symmetric = true, symmetryVertical = true },
         };
-        var wrapper = Kit.Set(new GameObject("Levels").AddComponent<MapGeneratorWrapper>(), "mParameters", sets);
+        var wrapper = Scenes.Set(new GameObject("Levels").AddComponent<MapGeneratorWrapper>(), "mParameters", sets);
         MapModel map = null;
         int raisedSeed = -1;
         wrapper.MapGenerated += (m, s) => { map = m; raisedSeed = s; };

@@ -67,7 +67,7 @@ public class ServiceRulesTests
         }
         var holder = new GameObject("Localization");
         holder.SetActive(false);
-        Kit.Set(holder.AddComponent<LocalizationService>(), "parameters", parameters);
+        Scenes.Set(holder.AddComponent<LocalizationService>(), "parameters", parameters);
         holder.SetActive(true);
     }
 
