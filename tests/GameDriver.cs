@@ -19,6 +19,7 @@ static class Game
         Kit.Fresh();
         string last = dir;
         dir = again ? dir : Directory.CreateTempSubdirectory("jobs-").FullName;
+        Application.persistentDataPath = dir;
         before?.Invoke();
         if (!again && last != null)
         {
@@ -50,13 +51,18 @@ static class Game
 
     public static bool Interactable(string path) => Ui<Button>(path).interactable;
 
-    // A tap as the host makes it: only on an object on screen whose graphics take raycasts.
-    public static void Tap(GameObject g, float wait = 0.5f)
+    // A tap or press as the host makes it: only on an object on screen whose graphics take raycasts.
+    static GameObject Tappable(GameObject g)
     {
         Assert.True(g != null && g.activeInHierarchy, "no active object to tap");
         Assert.False(Program.OffScreen(g), g.name + " is off screen");
         Assert.False(Program.NoRaycast(g), g.name + " takes no taps");
-        Player.Click(g);
+        return g;
+    }
+
+    public static void Tap(GameObject g, float wait = 0.5f)
+    {
+        Player.Click(Tappable(g));
         Player.Run(wait);
     }
 
@@ -67,9 +73,10 @@ static class Game
 
     public static void Press(string path, float seconds)
     {
-        Player.PointerDown(Ui(path));
+        GameObject g = Tappable(Ui(path));
+        Player.PointerDown(g);
         Player.Run(seconds);
-        Player.PointerUp(Ui(path));
+        Player.PointerUp(g);
     }
 
     public static void Back(float wait = 0.5f)

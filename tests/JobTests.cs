@@ -1,7 +1,5 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text.Json;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,11 +10,6 @@ public class JobTests
     static float Angle(Transform t) => 180 - System.Math.Abs(System.Math.Abs(t.localEulerAngles.z % 360) - 180);
 
     static string SpriteOf(string path) => Game.Ui<Image>(path).sprite.name;
-
-    static void ServerConfig(Dictionary<string, string> values)
-    {
-        File.WriteAllText(Path.Combine(Game.dir, "remote_config.json"), JsonSerializer.Serialize(values));
-    }
 
     // 1
     [Fact]
@@ -97,8 +90,10 @@ public class JobTests
         Player.Run(3);
         Assert.Equal(0, Game.Info.currentLevelID);
         MapModel map = Game.Map;
+        string layout = Layout();
         Game.Tap("Restart", 3);
         Assert.NotSame(map, Game.Map);
+        Assert.Equal((0, layout), (Game.Info.currentLevelID, Layout()));
         Game.Press("Next", 1);
         Player.Run(3);
         Assert.Equal(40, Game.Info.currentLevelID);
@@ -264,6 +259,10 @@ public class JobTests
         Assert.Equal(100002, Game.Info.currentLevelID);
         Assert.Equal(typeof(DirectionHex), Game.Map.type);
         Assert.True(Game.Save.GetNotificationClicked(100002));
+        // A special level is outside the level sequence: winning it leaves the maximum as it was.
+        Game.Solve();
+        Player.Run(2);
+        Assert.Equal(0, Game.Save.maxLevelID);
     }
 
     // 13
@@ -300,10 +299,10 @@ public class JobTests
     [Fact]
     public void RemoteConfigIsFetchedEveryTenMinutesAndActivatedAtALevelStart()
     {
-        Game.Start(() => ServerConfig(new Dictionary<string, string> { ["interstitialShowRate"] = "1" }));
+        Game.Start(() => Kit.Server(new { interstitialShowRate = "1" }));
         var ads = (BI.Ads.MainAdService)Game.Get<BI.Ads.IAdService>();
         Assert.Equal(1, ads.adShowRate);
-        ServerConfig(new Dictionary<string, string> { ["interstitialShowRate"] = "5" });
+        Kit.Server(new { interstitialShowRate = "5" });
         Player.Run(60);
         Game.Tap("Restart", 3);
         Assert.Equal(1, ads.adShowRate);
@@ -317,11 +316,7 @@ public class JobTests
     [Fact]
     public void CrossPromoPicksAWeightedEntryCachesItsImagesAndShowsMiniThenFull()
     {
-        Game.Start(() =>
-        {
-            string promos = "{\"crossPromoDataArray\":[" + Promo("com.b.one", 1) + "," + Promo("com.a.zero", 0) + "]}";
-            ServerConfig(new Dictionary<string, string> { ["crossPromoJSON"] = promos });
-        });
+        Game.Start(() => Kit.Promos(("com.b.one", 1), ("com.a.zero", 0)));
         Game.Tap("MenuButton", 1);
         Assert.Equal(2, Game.Ui<Image>("CrossPromoMini").sprite.texture.width);
 
@@ -334,17 +329,6 @@ public class JobTests
         Assert.True(Game.Save.GetCrossPromoClicked("com.b.one"));
     }
 
-    static string Promo(string bundle, float priority)
-    {
-        string dir = Path.Combine(Game.dir, "server", bundle);
-        Directory.CreateDirectory(dir);
-        File.WriteAllBytes(Path.Combine(dir, "full.png"), new Texture2D(3, 2, TextureFormat.RGB24, false).EncodeToPNG());
-        File.WriteAllBytes(Path.Combine(dir, "mini.png"), new Texture2D(2, 2, TextureFormat.RGB24, false).EncodeToPNG());
-        string url = "file://" + Path.GetFullPath(dir) + "/";
-        return JsonSerializer.Serialize(new Dictionary<string, object> { ["imageURL"] = url + "full.png", ["miniImageURL"] = url + "mini.png",
-            ["appURL"] = "market://" + bundle, ["bundleID"] = bundle, ["priority"] = priority });
-    }
-
     // 16
     [Fact]
     public void ArabicDeviceGetsArabicLabelsInRightToLeftOrder()
@@ -355,12 +339,22 @@ public class JobTests
 
     // 17
     [Fact]
-    public void InstallSourceComesFromTheFacebookLinkAndIsReportedAfterTenSeconds()
+    public void InstallSourceIsSavedAndReportedTenSecondsAfterTheStartOrAtOnceFromFacebook()
     {
+        Game.Start();
+        Firebase.DynamicLinks.DynamicLinks.Deliver("https://game.page.link/?origin=promo");
+        Assert.Contains("[Analytics] event deepLinkSourceOpen deepLinkOrigin=promo", Game.Out);
+        Player.Run(4.5f);
+        Assert.DoesNotContain("UASource", Game.Out);
+        Assert.Equal("", Game.Save.uaSource);
+        Player.Run(1);
+        Assert.Contains("[Analytics] user property UASource=promo", Game.Out);
+        Assert.Equal("promo", Game.Save.uaSource);
+
+        // A Facebook deferred link is saved at once, and a later dynamic link does not replace it.
         Game.Start(() => Facebook.Unity.FB.deferredAppLink = "https://fb.me/app?origin=fb_ads");
         Assert.Equal("fb_ads", Game.Save.uaSource);
         Firebase.DynamicLinks.DynamicLinks.Deliver("https://game.page.link/?origin=promo");
-        Assert.Contains("[Analytics] event deepLinkSourceOpen deepLinkOrigin=promo", Game.Out);
         Player.Run(6);
         Assert.Contains("[Analytics] user property UASource=fb_ads", Game.Out);
         Assert.Equal("fb_ads", Game.Save.uaSource);

@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
 // The Unity stand-in is static, so tests run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
-// Shared setup for the rule tests.
+// Shared setup for the tests.
 static class Kit
 {
     // No objects, a fresh data folder, remote config usable again.
@@ -32,26 +33,19 @@ static class Kit
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "remote_config.json"), Newtonsoft.Json.JsonConvert.SerializeObject(values));
     }
 
-    public static MapModel Map(bool hex, int width, int height)
+    // The server's promo list: per app a full (3x2) and a mini (2x2) image under server/<bundle>.
+    public static void Promos(params (string bundle, float priority)[] apps)
     {
-        return MapFactory.CreateMap(hex ? typeof(DirectionHex) : typeof(Direction), new Point2D(width, height));
-    }
-
-    // code: one '1' per connection in sprite-code order (up, right, down, left or N, NE, SE, S, SW, NW).
-    public static TileModel Tile(MapModel map, int x, int y, string code, TileType type = TileType.Standard)
-    {
-        List<Point2D> directions = TileRotator.Get(map.type).directions;
-        var connections = new List<Point2D>();
-        for (int i = 0; i < code.Length; i++)
+        var list = apps.Select(a =>
         {
-            if (code[i] == '1')
-            {
-                connections.Add(directions[i]);
-            }
-        }
-        TileModel tile = MapFactory.CreateTile(map.type, x * 100 + y, new Point2D(x, y), 0, connections, map, type);
-        map.AddTile(tile);
-        return tile;
+            string dir = Path.Combine(Application.persistentDataPath, "server", a.bundle);
+            Directory.CreateDirectory(dir);
+            File.WriteAllBytes(Path.Combine(dir, "full.png"), new Texture2D(3, 2, TextureFormat.RGB24, false).EncodeToPNG());
+            File.WriteAllBytes(Path.Combine(dir, "mini.png"), new Texture2D(2, 2, TextureFormat.RGB24, false).EncodeToPNG());
+            string url = "file://" + dir + "/";
+            return new { imageURL = url + "full.png", miniImageURL = url + "mini.png", appURL = "market://" + a.bundle, bundleID = a.bundle, priority = a.priority };
+        });
+        Server(new { crossPromoJSON = Newtonsoft.Json.JsonConvert.SerializeObject(new { crossPromoDataArray = list }) });
     }
 
     public static IEnumerable<TileModel> Tiles(MapModel map)
@@ -66,28 +60,6 @@ static class Kit
                 }
             }
         }
-    }
-
-    // Tile centres as MapModel documents them: hexes one unit high, odd columns half a row higher.
-    public static (double x, double y) Centre(MapModel map, Point2D p)
-    {
-        return map.type == typeof(DirectionHex) ? (p.x * Math.Sqrt(3) / 2, p.y + 0.5 * (p.x & 1)) : (p.x, p.y);
-    }
-
-    // A save with no services behind it, as the game context would inject it.
-    public static PlayerSave Save()
-    {
-        PlayerSave save = new GameObject("Save").AddComponent<PlayerSave>();
-        save.onPlayerSaveChangeSignal = new OnPlayerSaveChangeSignal();
-        save.currentGameplayInfo = new CurrentGameplayInfo { bPlayingMaxLevel = false };
-        return save;
-    }
-
-    public static LevelContainer Levels()
-    {
-        LevelContainer levels = new GameObject("Levels").AddComponent<LevelContainer>();
-        JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "LevelContainer.json")), levels);
-        return levels;
     }
 
     public static int Today

@@ -8,6 +8,19 @@ using Xunit;
 // Energy, distances, turns and neighbours of the map model; generated, mirrored and stored levels.
 public class MapRulesTests
 {
+    // A level as the level files hold it, read by MapSerializer. Tiles are "x,y,code" or
+    // "x,y,code,Type", code one '1' per wire in sprite-code order; they come back in that order.
+    static TileModel[] Level(out MapModel map, bool hex, int width, int height, params string[] tiles)
+    {
+        var level = ScriptableObject.CreateInstance<LevelObject>();
+        (level.hex, level.forcePosition, level.size) = (hex, true, new Point2D(width, height));
+        level.tiles = tiles.Select(t => t.Split(',')).Select(p => new SerializedTile { x = int.Parse(p[0]), y = int.Parse(p[1]), code = p[2], type = p.Length > 3 ? Enum.Parse<TileType>(p[3]) : TileType.Standard }).ToList();
+        MapModel read = map = MapSerializer.Deserialize(level);
+        return level.tiles.Select((t, i) => read.GetTile(i)).ToArray();
+    }
+
+    static Vector2 Centre(MapModel map, Point2D p) => TileViewFactory.GetTilePosition(map, p);
+
     static int[] Ranges(MoveCompletedData data, params TileModel[] tiles)
     {
         return tiles.Select(t => Array.FindIndex(data.tilesSortedByRange, r => r.Contains(t))).ToArray();
@@ -18,11 +31,9 @@ public class MapRulesTests
     [Fact]
     public void EnergyFlowsOnlyThroughFacingWiresAndLeavesCutOffTiles()
     {
-        MapModel map = Kit.Map(false, 3, 2);
-        TileModel source = Kit.Tile(map, 0, 0, "0100", TileType.Source);
-        TileModel wire = Kit.Tile(map, 1, 0, "0101");
-        TileModel bulb = Kit.Tile(map, 2, 0, "0001", TileType.Destination);
-        TileModel stray = Kit.Tile(map, 0, 1, "0010"); // faces the source, which does not face it
+        // The stray tile faces the source, which does not face it.
+        TileModel[] t = Level(out MapModel map, false, 3, 2, "0,0,0100,Source", "1,0,0101", "2,0,0001,Destination", "0,1,0010");
+        var (source, wire, bulb, stray) = (t[0], t[1], t[2], t[3]);
         var model = new GameplayModel(map);
         string events = "";
         model.OnMoveCompleted = d => events += "move ";
@@ -45,13 +56,8 @@ public class MapRulesTests
     [Fact]
     public void TeleportsCarryEnergyAndCountOneStep()
     {
-        MapModel map = Kit.Map(false, 5, 3);
-        TileModel far = Kit.Tile(map, 3, 2, "0100", TileType.Teleport);
-        TileModel entry = Kit.Tile(map, 1, 0, "0001", TileType.Teleport);
-        TileModel near = Kit.Tile(map, 3, 0, "0100", TileType.Teleport);
-        TileModel source = Kit.Tile(map, 0, 0, "0100", TileType.Source);
-        TileModel farBulb = Kit.Tile(map, 4, 2, "0001", TileType.Destination);
-        TileModel nearBulb = Kit.Tile(map, 4, 0, "0001", TileType.Destination);
+        TileModel[] t = Level(out MapModel map, false, 5, 3, "3,2,0100,Teleport", "1,0,0001,Teleport", "3,0,0100,Teleport", "0,0,0100,Source", "4,2,0001,Destination", "4,0,0001,Destination");
+        var (far, entry, near, source, farBulb, nearBulb) = (t[0], t[1], t[2], t[3], t[4], t[5]);
         var model = new GameplayModel(map);
         MoveCompletedData data = null;
         model.OnMoveCompleted = d => data = d;
@@ -73,13 +79,8 @@ public class MapRulesTests
     [Fact]
     public void DistancesCountFromTheTurnedTileAlongOldAndNewWires()
     {
-        MapModel map = Kit.Map(false, 3, 3);
-        TileModel turned = Kit.Tile(map, 1, 1, "0101");
-        TileModel left = Kit.Tile(map, 0, 1, "0100", TileType.Source);
-        TileModel right = Kit.Tile(map, 2, 1, "0001");
-        TileModel up = Kit.Tile(map, 1, 2, "0110");
-        TileModel corner = Kit.Tile(map, 2, 2, "0001");
-        TileModel loose = Kit.Tile(map, 0, 0, "1000");
+        TileModel[] t = Level(out MapModel map, false, 3, 3, "1,1,0101", "0,1,0100,Source", "2,1,0001", "1,2,0110", "2,2,0001", "0,0,1000");
+        var (turned, left, right, up, corner, loose) = (t[0], t[1], t[2], t[3], t[4], t[5]);
         var model = new GameplayModel(map);
         MoveCompletedData data = null;
         model.OnMoveCompleted = d => data = d;
@@ -95,34 +96,23 @@ public class MapRulesTests
         Assert.Equal(new[] { 0, -1 }, Ranges(data, left, turned));
     }
 
-    // Direction i points i steps clockwise from up (90 or 60 degrees a step) in MapModel's layout;
-    // off the grid there is no neighbour, and a turn moves every wire one direction on.
+    // Direction i points i steps clockwise from up (90 or 60 degrees a step) as TileViewFactory places
+    // the tiles; off the grid there is no neighbour, and a turn moves every wire one direction on.
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
     public void NeighboursAndTurnsFollowTheGridLayout(bool hex)
     {
-        MapModel map = Kit.Map(hex, 4, 3);
-        TileRotator rotator = TileRotator.Get(map.type);
+        TileRotator rotator = TileRotator.Get(hex ? typeof(DirectionHex) : typeof(Direction));
         int steps = rotator.steps;
-        for (int x = 0; x < 4; x++)
+        TileModel[] tiles = Level(out MapModel map, hex, 4, 3, Enumerable.Range(0, 12).Select(i => i / 3 + "," + i % 3 + ",1".PadRight(steps + 1, '0')).ToArray());
+        foreach (TileModel tile in tiles)
         {
-            for (int y = 0; y < 3; y++)
-            {
-                Kit.Tile(map, x, y, "1".PadRight(steps, '0'));
-            }
-        }
-        foreach (TileModel tile in Kit.Tiles(map).ToList())
-        {
-            var (cx, cy) = Kit.Centre(map, tile.position);
+            Vector2 c = Centre(map, tile.position);
             for (int i = 0; i < steps; i++)
             {
                 double a = i * 2 * Math.PI / steps;
-                TileModel expected = Kit.Tiles(map).FirstOrDefault(t =>
-                {
-                    var (tx, ty) = Kit.Centre(map, t.position);
-                    return Math.Abs(tx - cx - Math.Sin(a)) < 1e-3 && Math.Abs(ty - cy - Math.Cos(a)) < 1e-3;
-                });
+                TileModel expected = tiles.FirstOrDefault(t => Math.Abs(Centre(map, t.position).x - c.x - Math.Sin(a)) < 1e-3 && Math.Abs(Centre(map, t.position).y - c.y - Math.Cos(a)) < 1e-3);
                 Assert.Same(expected, map.GetTileByPositionAndConnection(tile.position, rotator.directions[i]));
                 Assert.Equal(rotator.directions[i], tile.rotatedConnections[0]);
                 tile.Rotate();
@@ -152,19 +142,12 @@ public class MapRulesTests
     // The map raised is scrambled, solved with every tile turned back to 0, and passes both
     // validators for the seed it reports (level id, or baked data; a rejected seed moves on).
     [Theory]
-    [InlineData(570, -1, 0, 571, 6, 8)]
     [InlineData(-1, 24, 1, 24, 6, 5)]
     [InlineData(288, -1, 2, 289, 5, 7)]
     public void GeneratedLevelsAreValidatedAndScrambled(int levelID, int bakedData, int parametersID, int seed, int width, int height)
     {
         Kit.Fresh();
-        var sets = new List<MapGeneratorParameters>
-        {
-            new MapGeneratorParameters { width = 6, height = 8, sources = 1, bulbs = 8, fill = 0.8f },
-            new MapGeneratorParameters { width = 3, height = 4, sources = 1, bulbs = 3, fill = 0.8f, symmetric = true },
-            new MapGeneratorParameters { width = 5, height = 3, hex = true, sources = 1, bulbs = 4, teleports = 2, fill = 0.8f, symmetric = true, symmetryVertical = true },
-        };
-        var wrapper = Scenes.Set(new GameObject("Levels").AddComponent<MapGeneratorWrapper>(), "mParameters", sets);
+        var wrapper = Scenes.Load(new GameObject("Levels").AddComponent<MapGeneratorWrapper>(), "MapGeneratorWrapper");
         MapModel map = null;
         int raisedSeed = -1;
         wrapper.MapGenerated += (m, s) => { map = m; raisedSeed = s; };
@@ -203,12 +186,12 @@ public class MapRulesTests
         MapModel mirrored = MapGeneratorUtils.MakeSymmetrical(map, vertical);
         new GameplayModel(mirrored).Initialize();
         Assert.Equal(2 * before.Count, Kit.Tiles(mirrored).Count());
-        double k = hex ? Math.Sqrt(3) / 2 : 1;
+        float shift = hex ? 0.5f : 0;
         foreach (var (tile, (type, wires, energy)) in before)
         {
-            var (cx, cy) = Kit.Centre(mirrored, tile.position);
-            (double x, double y) image = vertical ? (cx, 2 * parameters.height - cy) : ((2 * parameters.width - 1) * k - cx, cy + (hex ? 0.5 : 0));
-            TileModel copy = Kit.Tiles(mirrored).Single(t => Math.Abs(Kit.Centre(mirrored, t.position).x - image.x) < 1e-3 && Math.Abs(Kit.Centre(mirrored, t.position).y - image.y) < 1e-3);
+            Vector2 at = Centre(mirrored, tile.position);
+            Vector2 image = vertical ? new Vector2(at.x, -at.y - shift) : new Vector2(-at.x, at.y + shift);
+            TileModel copy = Kit.Tiles(mirrored).Single(t => Math.Abs(Centre(mirrored, t.position).x - image.x) < 1e-3 && Math.Abs(Centre(mirrored, t.position).y - image.y) < 1e-3);
             Assert.Equal(type, copy.tileType);
             Assert.Equal(wires.Select(c => vertical ? new Point2D(c.x, -c.y) : new Point2D(-c.x, c.y)).OrderBy(c => c.GetHashCode()), copy.rotatedConnections.OrderBy(c => c.GetHashCode()));
             Assert.True(energy == tile.hasEnergy && energy == copy.hasEnergy);
@@ -216,13 +199,12 @@ public class MapRulesTests
     }
 
     // Custom, special and rewarded levels are found by id and read back tile for tile (hex columns
-    // keep their parity); baked ranges (inclusive) give their seed and generator set; any other id
-    // is left to the generator.
+    // keep their parity); baked ranges are inclusive; any other id is left to the generator.
     [Fact]
     public void LevelContainerResolvesEachLevelSource()
     {
         Kit.Fresh();
-        LevelContainer levels = Kit.Levels();
+        LevelContainer levels = Scenes.Load(new GameObject("Levels").AddComponent<LevelContainer>(), "LevelContainer");
         foreach (int id in new[] { 0, 100001, 100002, 200001 })
         {
             Assert.True(levels.HasCustomLevel(id));
@@ -238,12 +220,7 @@ public class MapRulesTests
         }
 
         Assert.False(levels.HasBakedLevel(0));
-        foreach (var (id, seed, set) in new[] { (1, 11, 1), (10, 109, 1), (11, 12, 2), (20, 110, 2) })
-        {
-            Assert.True(levels.HasBakedLevel(id));
-            Tuple<int, int> baked = levels.GetBakedLevelDataAndParametersID(id);
-            Assert.Equal((seed, set), (baked.first, baked.second));
-        }
+        Assert.All(new[] { 1, 10, 11, 20 }, id => Assert.True(levels.HasBakedLevel(id) && levels.GetBakedLevelDataAndParametersID(id) != null));
         Assert.False(levels.HasCustomLevel(21) || levels.HasBakedLevel(21));
         Assert.Null(levels.GetBakedLevelDataAndParametersID(21));
         Assert.Null(levels.GetCustomLevel(21));

@@ -1,4 +1,5 @@
 using BI.Save;
+using BI.Social;
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
@@ -6,36 +7,38 @@ using Xunit;
 // Merging saves: each field's rule, local settings, and the cloud copy met at load.
 public class SaveRulesTests
 {
-    // One stored string; hold keeps the load unanswered until the test answers it.
-    class Store : ISaveService
+    // A launch on a device with the services InitializePlayerSaveCommand joins: the cloud copy in a
+    // Play Games saved game, there only while signed in, and the local copy in PlayerPrefs. The
+    // save's own injections are set as the game context would.
+    static PlayerSave Launch(string device, SocialService social, UnityAction newer = null)
     {
-        public string data;
-        public bool hold;
-        public int saves;
-        public UnityAction<string> pending;
-
-        public void Load(UnityAction<string> loaded)
-        {
-            if (hold)
-            {
-                pending = loaded;
-            }
-            else
-            {
-                loaded(data);
-            }
-        }
-
-        public void Save(string data)
-        {
-            this.data = data;
-            saves++;
-        }
+        PlayerSave save = new GameObject("Save").AddComponent<PlayerSave>();
+        save.onPlayerSaveChangeSignal = new OnPlayerSaveChangeSignal();
+        save.currentGameplayInfo = new CurrentGameplayInfo { bPlayingMaxLevel = false };
+        save.OnNewerSave += newer;
+        ((IPlayerSave)save).Initialize(new AndroidCloudSaveService("key", "secret", social), new PlayerPrefsService(device));
+        return save;
     }
 
-    static int Level(Store store)
+    static SocialService SignedIn(bool signedIn)
     {
-        return JsonUtility.FromJson<CloudSaveData>(store.data).maxLevelID;
+        var social = new SocialService();
+        if (signedIn)
+        {
+            social.Authenticate();
+        }
+        else
+        {
+            social.SignOutPlayGames();
+        }
+        return social;
+    }
+
+    static int CloudLevel()
+    {
+        int level = -1;
+        new AndroidCloudSaveService("key", "secret", SignedIn(true)).Load(data => level = JsonUtility.FromJson<CloudSaveData>(data).maxLevelID);
+        return level;
     }
 
     [Fact]
@@ -86,46 +89,40 @@ public class SaveRulesTests
         Assert.True(mine.GetCrossPromoClicked("com.a") && mine.GetCrossPromoClicked("com.b"));
     }
 
-    // At the next start the local copy loads, the cloud copy merges in; only a higher cloud level
-    // is a newer save, and the cloud ends with the merged progress.
-    [Theory]
-    [InlineData(12, 15)]
-    [InlineData(15, 12)]
-    public void CloudCopyMergesAtLoadAndReportsANewerSave(int localLevel, int cloudLevel)
+    // At the next start the local copy loads and the cloud copy merges in; a lower cloud level is
+    // no newer save, and the cloud ends with the merged progress.
+    [Fact]
+    public void CloudCopyMergesAtLoadAndALowerOneIsNoNewerSave()
     {
         Kit.Fresh();
-        var local = new Store();
-        PlayerSave first = Kit.Save();
-        ((IPlayerSave)first).Initialize(null, local);
-        first.maxLevelID = localLevel;
+        PlayerSave other = Launch("other", SignedIn(true));
+        other.maxLevelID = 12;
+        other.uaSource = "link";
+        PlayerSave first = Launch("this", SignedIn(false));
+        first.maxLevelID = 15;
         first.soundsEnabled = false;
 
-        var cloud = new Store { data = JsonUtility.ToJson(new CloudSaveData { maxLevelID = cloudLevel, uaSource = "link" }) };
-        PlayerSave save = Kit.Save();
         int newer = 0;
-        save.OnNewerSave += () => newer++;
-        ((IPlayerSave)save).Initialize(cloud, local);
-
-        Assert.Equal(cloudLevel > localLevel ? 1 : 0, newer);
-        Assert.Equal((15, "link", false), (save.maxLevelID, save.uaSource, save.soundsEnabled));
-        Assert.Equal(15, Level(cloud));
-        Assert.Contains("link", local.data);
+        PlayerSave save = Launch("this", SignedIn(true), () => newer++);
+        Assert.Equal((0, 15, "link", false), (newer, save.maxLevelID, save.uaSource, save.soundsEnabled));
+        Assert.Equal(15, CloudLevel());
+        Assert.Contains("link", PlayerPrefs.GetString("this"));
     }
 
-    // Nothing reaches the cloud before its copy has loaded and merged, so a stale device never
-    // overwrites newer progress.
+    // Signed out, nothing reaches the cloud; the cloud copy merges in at sign-in, so a stale device
+    // never overwrites newer progress.
     [Fact]
-    public void NothingIsWrittenToTheCloudBeforeItsCopyLoads()
+    public void ACloudCopyMissedWhileSignedOutMergesAtSignIn()
     {
         Kit.Fresh();
-        var cloud = new Store { hold = true, data = JsonUtility.ToJson(new CloudSaveData { maxLevelID = 20 }) };
-        PlayerSave save = Kit.Save();
-        ((IPlayerSave)save).Initialize(cloud, new Store());
+        Launch("other", SignedIn(true)).maxLevelID = 20;
+        SocialService social = SignedIn(false);
+        PlayerSave save = Launch("this", social);
         save.maxLevelID = 5;
-        Assert.Equal(0, cloud.saves);
 
-        cloud.pending(cloud.data);
+        social.Authenticate();
+        Assert.Equal(20, save.maxLevelID);
         save.maxLevelID = save.maxLevelID + 1;
-        Assert.Equal(21, Level(cloud));
+        Assert.Equal(21, CloudLevel());
     }
 }

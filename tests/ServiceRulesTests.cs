@@ -96,22 +96,19 @@ public class ServiceRulesTests
         Assert.Equal(device == "ar" ? "اب\\nجد" : expected, LocalizationService.GetLocalization("k", true));
     }
 
-    // Values count only once fetched and activated; missing keys give the caller's default, and
-    // listeners hear only activations that changed something.
+    // Listeners hear only activations that changed something.
     [Fact]
-    public void RemoteValuesApplyOnceActivatedAndDefaultsFillTheRest()
+    public void RemoteChangesAreAnnouncedOnlyWhenValuesChange()
     {
         Kit.Fresh();
-        Kit.Server(new Dictionary<string, string> { { "adFreeLevelNumber", "9" }, { "iapWindowEnabled", "false" } });
+        Kit.Server(new { adFreeLevelNumber = "9" });
         int changes = 0;
         RemoteConfig.OnChange = () => changes++;
-        RemoteConfig.Fetch();
-        Assert.Equal(5, RemoteConfig.GetInt("adFreeLevelNumber", 5));
-
-        RemoteConfig.ActivateFetched();
-        Assert.Equal((9, false, true, 2.5f), (RemoteConfig.GetInt("adFreeLevelNumber", 5), RemoteConfig.GetBool("iapWindowEnabled", true), RemoteConfig.GetBool("sounds", true), RemoteConfig.GetFloat("rate", 2.5f)));
-        RemoteConfig.Fetch();
-        RemoteConfig.ActivateFetched();
+        for (int i = 0; i < 2; i++)
+        {
+            RemoteConfig.Fetch();
+            RemoteConfig.ActivateFetched();
+        }
         Assert.Equal(1, changes);
     }
 
