@@ -7,7 +7,8 @@ using UnityEngine.UI;
 
 // The host: plays the Unity player's part. Options: --data DIR (persistentDataPath, default a
 // fresh temp folder), --lang ID (device language, e.g. ar_SA), --fblink URL (Facebook deferred
-// app link). Commands on standard input, one a line (see Usage); object paths are in Scenes.cs.
+// app link), --installed IDS (apps on the device, comma-separated). Commands on standard input,
+// one a line (see Usage); object paths are in Scenes.cs.
 public static class Program
 {
     const string Usage = "commands: wait SECONDS | click PATH | press PATH SECONDS | back | focus true|false | offline true|false | link URL | notify ID | dump [PATH] | quit";
@@ -22,6 +23,7 @@ public static class Program
                 case "--data": data = args[i + 1]; break;
                 case "--lang": PreciseLocale.languageOverride = args[i + 1]; break;
                 case "--fblink": Facebook.Unity.FB.deferredAppLink = args[i + 1]; break;
+                case "--installed": Android.Device.installedPackages.AddRange(args[i + 1].Split(',')); break;
             }
         }
         data = data ?? Path.Combine(Path.GetTempPath(), "play-" + Guid.NewGuid().ToString("N"));
@@ -201,7 +203,7 @@ public static class Program
 
     static string Name(UnityEngine.Object o)
     {
-        return !o ? "none" : o.name != "" ? o.name : o is Sprite sprite && sprite.texture ? sprite.texture.width + "x" + sprite.texture.height : "unnamed";
+        return !o ? "none" : !string.IsNullOrEmpty(o.name) ? o.name : o is Sprite sprite && sprite.texture ? sprite.texture.width + "x" + sprite.texture.height : "unnamed";
     }
 
     static string F(float f)

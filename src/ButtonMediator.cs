@@ -9,11 +9,6 @@ public abstract class ButtonMediator<T> : BIMediator<T>, IPointerClickHandler wh
 {
     public void OnPointerClick(PointerEventData eventData)
     {
-        if (view == null)
-        {
-            return;
-        }
-
         var button = view.button;
         if (button == null || button.interactable)
         {

@@ -24,23 +24,15 @@ public class MapContainerMediator : BIMediator<MapContainerView>
     {
         startGameplaySignal.AddListener(OnStartGameplay);
 
-        if (gameplayWrapper.gameplayModel != null)
-        {
-            view.StartCoroutine(StartGameplayNextFrame());
-        }
+        view.StartCoroutine(StartGameplayNextFrame());
     }
 
     /// <summary>
-    /// GameplayUI is loaded right after this scene; its listeners must be registered first.
+    /// GameplayUI is loaded in the same frame as this scene; its listeners must be registered first.
     /// </summary>
     private IEnumerator StartGameplayNextFrame()
     {
         yield return null;
-
-        for (int i = 0; i < 30 && FindObjectOfType<GameplayUIContextView>() == null; i++)
-        {
-            yield return null;
-        }
 
         startGameplaySignal.Dispatch();
     }

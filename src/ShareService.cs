@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Captures the screen into a PNG in persistentDataPath; sharing, a frame later, hands that file
-/// on. There is no native share sheet here, so the share is logged.
+/// to the device's share sheet.
 /// </summary>
 public static class ShareService
 {
@@ -21,6 +21,6 @@ public static class ShareService
 
     public static void ShareScreenshot()
     {
-        Debug.Log("[ShareService] Sharing screenshot " + path + " (" + new FileInfo(path).Length + " bytes)");
+        Android.Device.Share(path);
     }
 }

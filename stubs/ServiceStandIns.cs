@@ -1,5 +1,5 @@
 // Stand-in support: clears the static state of the service stand-ins (Firebase, Facebook,
-// UTNotifications, PreciseLocale, Play Games, ad network, store); UnityEngine.Player.Reset calls it.
+// UTNotifications, PreciseLocale, Play Games, ad network, store, device); UnityEngine.Player.Reset calls it.
 internal static class ServiceStandIns
 {
     internal static void Reset()
@@ -12,5 +12,6 @@ internal static class ServiceStandIns
         PlayGames.PlayGamesPlatform.Reset();
         Advertising.AdNetwork.Reset();
         Billing.Store.Reset();
+        Android.Device.Reset();
     }
 }

@@ -9,14 +9,14 @@ using Xunit;
 // game as the host starts it.
 public class AdRulesTests
 {
-    // Apps already clicked are passed over; a clicked promo is no longer ready, and one switched
-    // off remotely is gone.
+    // Apps already clicked or installed are passed over; a clicked promo is no longer ready, and
+    // one switched off remotely is gone.
     [Fact]
-    public void PromoPassesOverClickedAppsAndGoesWhenSwitchedOff()
+    public void PromoPassesOverClickedAndInstalledAppsAndGoesWhenSwitchedOff()
     {
-        Game.Start(() => Kit.Promos(("com.a", 100), ("com.b", 1)));
+        Game.Start(() => Kit.Promos(("com.a", 100), ("com.i", 100), ("com.b", 1)));
         Game.Save.SetCrossPromoClicked("com.a");
-        Game.Relaunch();
+        Game.Relaunch(() => Android.Device.installedPackages.Add("com.i"));
         CrossPromoModel model = Game.Get<CrossPromoModel>();
         Assert.True(model.isReady && model.isMiniReady);
         Assert.Equal("com.b", model.data.bundleID);
@@ -45,6 +45,7 @@ public class AdRulesTests
         var flat = new ModularRandomizer<string>();
         flat.Add("a", 2, 0f, 0, true);
         flat.Add("b", 2, 0f, 0, true);
+        flat.Initialize();
         Assert.Equal(2, Enumerable.Range(0, 50).Select(i => flat.GetRandom()).Distinct().Count());
     }
 

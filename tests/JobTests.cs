@@ -119,6 +119,11 @@ public class JobTests
         Assert.False(Game.Interactable("Leaderboards"));
         Assert.True(Game.Ui("Facebook").transform.position.x < 0);
         Assert.Equal(0, Game.Info.currentLevelID);
+
+        Game.Relaunch(() => Android.Device.installedPackages.Add("com.facebook.katana"));
+        Game.Tap("MenuButton", 1);
+        Game.Tap("Facebook");
+        Assert.Contains("OpenURL fb://page/", Game.Out);
     }
 
     // 6
@@ -175,7 +180,7 @@ public class JobTests
         Assert.True(Game.Ui<Image>("Logo").color.a > 0);
         Assert.Equal("LoaderWindow(Clone)", Game.Top);
         Assert.True(new FileInfo(Path.Combine(Game.dir, "screenshot.png")).Length > 0);
-        Assert.Contains("[ShareService] Sharing screenshot", Game.Out);
+        Assert.Contains("[Device] share sheet: ", Game.Out);
     }
 
     // 9

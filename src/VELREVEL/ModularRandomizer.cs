@@ -19,7 +19,6 @@ namespace VELREVEL
         {
             items.Add(item);
             weights.Add(weight > 0f ? weight : 0f);
-            cumulative = null;
         }
 
         public bool IsEmpty()
@@ -40,20 +39,19 @@ namespace VELREVEL
 
         public T GetRandom()
         {
-            if (IsEmpty())
-                return default(T);
-            if (cumulative == null)
-                Initialize();
-
             float total = cumulative[cumulative.Length - 1];
             if (total <= 0f)
+            {
                 return items[UnityEngine.Random.Range(0, items.Count)];
+            }
 
             float r = UnityEngine.Random.Range(0f, total);
             for (int i = 0; i < cumulative.Length; i++)
             {
                 if (r < cumulative[i])
+                {
                     return items[i];
+                }
             }
             return items[weights.FindLastIndex(w => w > 0f)];
         }

@@ -15,7 +15,6 @@ namespace UnityEngine
     {
         byte[] data;
 
-        Texture2D() { }
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { this.width = width; this.height = height; }
 
         public int width { get; private set; }

@@ -15,7 +15,7 @@ namespace UnityEngine.UI
         public Color color = Color.white;
         public bool raycastTarget = true;
 
-        protected virtual void OnPopulateMesh(VertexHelper vh) { vh.Clear(); }
+        protected virtual void OnPopulateMesh(VertexHelper vh) { }
     }
 
     public class Image : Graphic

@@ -18,13 +18,19 @@ namespace BI.Ads
         public MainAdService()
         {
             AdNetwork.Initialize(AdServicesConstants.APPODEAL_KEY_ANDROID);
-            AdNetwork.InterstitialClosed += () => OnAdClose?.Invoke();
-            AdNetwork.RewardedVideoFinished += () => OnRewardedFinish?.Invoke();
+            AdNetwork.InterstitialClosed += () => { if (OnAdClose != null) { OnAdClose(); } };
+            AdNetwork.RewardedVideoFinished += () => { if (OnRewardedFinish != null) { OnRewardedFinish(); } };
         }
 
-        public bool isAdReady => AdNetwork.IsReady(AdType.Interstitial);
+        public bool isAdReady
+        {
+            get { return AdNetwork.IsReady(AdType.Interstitial); }
+        }
 
-        public bool isRewardedVideoReady => AdNetwork.IsReady(AdType.RewardedVideo);
+        public bool isRewardedVideoReady
+        {
+            get { return AdNetwork.IsReady(AdType.RewardedVideo); }
+        }
 
         public bool ShowAd()
         {

@@ -11,7 +11,7 @@ namespace BI.Animation
     /// </summary>
     public class AnimationSequence
     {
-        const float Epsilon = 0.0001f;
+        const float EPSILON = 0.0001f;
 
         private readonly List<object> items = new List<object>();
         private readonly bool together;
@@ -76,7 +76,7 @@ namespace BI.Animation
                 for (int i = 0; i < running.Count;)
                 {
                     left[i] -= step;
-                    if (left[i] > Epsilon)
+                    if (left[i] > EPSILON)
                     {
                         i++;
                     }
@@ -103,10 +103,14 @@ namespace BI.Animation
         private static IEnumerable<float> RunAnimation(IAnimation animation, object target)
         {
             if (UnityObjectUtils.IsDestroyed(target))
+            {
                 yield break;
+            }
             float duration = animation.Execute(target);
-            if (duration > Epsilon)
+            if (duration > EPSILON)
+            {
                 yield return duration;
+            }
         }
     }
 }

@@ -65,7 +65,9 @@ namespace BI.Save
         {
             var copy = string.IsNullOrEmpty(json) ? null : JsonUtility.FromJson<LocalCopy>(json);
             if (copy == null)
+            {
                 return;
+            }
             if (!string.IsNullOrEmpty(copy.cloud))
             {
                 JsonUtility.FromJsonOverwrite(copy.cloud, cloudSaveData);

@@ -38,12 +38,18 @@ namespace BI.Social
             {
                 if (ok)
                 {
-                    OnAuthenticateSuccess?.Invoke();
-                    then?.Invoke();
+                    if (OnAuthenticateSuccess != null)
+                    {
+                        OnAuthenticateSuccess();
+                    }
+                    if (then != null)
+                    {
+                        then();
+                    }
                 }
-                else
+                else if (OnAuthenticateError != null)
                 {
-                    OnAuthenticateError?.Invoke();
+                    OnAuthenticateError();
                 }
             });
         }

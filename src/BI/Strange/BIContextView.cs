@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using strange.extensions.context.impl;
 
 namespace BI.Strange
@@ -11,7 +10,8 @@ namespace BI.Strange
     {
         protected virtual void Awake()
         {
-            context = (T)Activator.CreateInstance(typeof(T), BindingFlags.Public | BindingFlags.Instance | BindingFlags.DoNotWrapExceptions, null, new object[] { this }, null);
+            // In an array, or the view binds to the bool overload as an implicit bool.
+            context = (T)Activator.CreateInstance(typeof(T), new object[] { this });
         }
     }
 }

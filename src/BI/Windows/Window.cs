@@ -63,7 +63,9 @@ namespace BI.Windows
         void FinishHide(bool destroy)
         {
             if (this == null)
+            {
                 return;
+            }
             if (destroy)
             {
                 Destroy(gameObject);

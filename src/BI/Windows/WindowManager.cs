@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using BI.Util;
 
 namespace BI.Windows
 {
@@ -24,7 +23,6 @@ namespace BI.Windows
 
         public static Window GetTopWindow()
         {
-            windows.RemoveAll(UnityObjectUtils.IsDestroyed);
             return windows.Count > 0 ? windows[windows.Count - 1] : null;
         }
 

@@ -9,8 +9,8 @@ namespace BI.Windows
     /// </summary>
     public class WindowTweenAnimation : IWindowAnimation
     {
-        const float Duration = 0.2f;
-        const float HiddenScale = 0.8f;
+        const float DURATION = 0.2f;
+        const float HIDDEN_SCALE = 0.8f;
 
         readonly Transform transform;
         readonly CanvasGroup canvasGroup;
@@ -24,19 +24,19 @@ namespace BI.Windows
         public void Show(Action done)
         {
             transform.DOKill();
-            transform.localScale = Vector3.one * HiddenScale;
+            transform.localScale = Vector3.one * HIDDEN_SCALE;
             canvasGroup.DOKill();
             canvasGroup.alpha = 0f;
-            canvasGroup.DOFade(1f, Duration).SetEase(Ease.OutCubic);
-            transform.DOScale(1f, Duration).SetEase(Ease.OutBack).OnComplete(() => done?.Invoke());
+            canvasGroup.DOFade(1f, DURATION).SetEase(Ease.OutCubic);
+            transform.DOScale(1f, DURATION).SetEase(Ease.OutBack).OnComplete(() => { if (done != null) { done(); } });
         }
 
         public void Hide(Action done)
         {
             transform.DOKill();
             canvasGroup.DOKill();
-            canvasGroup.DOFade(0f, Duration).SetEase(Ease.InCubic);
-            transform.DOScale(HiddenScale, Duration).SetEase(Ease.InBack).OnComplete(() => done?.Invoke());
+            canvasGroup.DOFade(0f, DURATION).SetEase(Ease.InCubic);
+            transform.DOScale(HIDDEN_SCALE, DURATION).SetEase(Ease.InBack).OnComplete(() => { if (done != null) { done(); } });
         }
     }
 }
