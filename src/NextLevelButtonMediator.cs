@@ -77,18 +77,18 @@ public class NextLevelButtonMediator : Mediator {
 		}
 		// The step grows with taps in one burst: up to a count of 10 it adds 1, up to 30 it adds
 		// 2, up to 80 it adds 5, and beyond that 10. From count 10 a tap makes it 11, so the next
-		// tap adds 2.
+		// tap adds 2. The larger steps stop at the saved maximum.
 		if (levelOrientationDataContainer.changedCount <= 10) {
 			currentGameplayInfo.currentLevelID += 1;
 			levelOrientationDataContainer.changedCount += 1;
 		} else if (levelOrientationDataContainer.changedCount <= 30) {
-			currentGameplayInfo.currentLevelID += 2;
+			currentGameplayInfo.currentLevelID = Mathf.Min(currentGameplayInfo.currentLevelID + 2, playerSave.maxLevelID);
 			levelOrientationDataContainer.changedCount += 2;
 		} else if (levelOrientationDataContainer.changedCount <= 80) {
-			currentGameplayInfo.currentLevelID += 5;
+			currentGameplayInfo.currentLevelID = Mathf.Min(currentGameplayInfo.currentLevelID + 5, playerSave.maxLevelID);
 			levelOrientationDataContainer.changedCount += 5;
 		} else {
-			currentGameplayInfo.currentLevelID += 10;
+			currentGameplayInfo.currentLevelID = Mathf.Min(currentGameplayInfo.currentLevelID + 10, playerSave.maxLevelID);
 			levelOrientationDataContainer.changedCount += 10;
 		}
 		OnClick ();

@@ -375,8 +375,10 @@ public class NotificationsService : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		// Unsubscribes from the static event so it no longer calls into a destroyed object.
+		// Unsubscribes from the static event and the manager, which outlives this object, so
+		// neither calls into a destroyed object.
 		RemoteConfig.OnChange -= RefreshParameters;
+		notificationsManager.OnNotificationClicked -= OnNotificationClicked;
 	}
 
 }

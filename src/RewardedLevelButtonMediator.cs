@@ -60,6 +60,7 @@ public class RewardedLevelButtonMediator : ButtonMediator<RewardedLevelButtonVie
 	public override void OnRemove () {
 		gameplayWonCompleteSignal.RemoveListener (OnGameplayWonComplete);
 		startGameplaySignal.RemoveListener (Hide);
+		showHideLogoSignal.RemoveListener (ShowHide);
 
 		// Guarded so removal still works when the view is already gone.
 		if (view != null) {

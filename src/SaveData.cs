@@ -32,12 +32,19 @@ public class RewardedLevelsSaveData
     public int rewardedLevelPlayedTodayCount = 0;
 
     /// <summary>
-    /// Both counters take the larger of the two copies, so merging never lowers a count.
+    /// The later day is kept with its own count; on the same day the larger count is kept.
     /// </summary>
     public void Merge(RewardedLevelsSaveData data)
     {
+        if (data.lastRewardedLevelPlayed > lastRewardedLevelPlayed)
+        {
+            rewardedLevelPlayedTodayCount = data.rewardedLevelPlayedTodayCount;
+        }
+        else if (data.lastRewardedLevelPlayed == lastRewardedLevelPlayed)
+        {
+            rewardedLevelPlayedTodayCount = Mathf.Max(rewardedLevelPlayedTodayCount, data.rewardedLevelPlayedTodayCount);
+        }
         lastRewardedLevelPlayed = Mathf.Max(lastRewardedLevelPlayed, data.lastRewardedLevelPlayed);
-        rewardedLevelPlayedTodayCount = Mathf.Max(rewardedLevelPlayedTodayCount, data.rewardedLevelPlayedTodayCount);
     }
 
     public RewardedLevelsSaveData()

@@ -36,9 +36,10 @@ public class TouchPanelMediator : BIMediator<TouchPanelView> {
 	}
 
 	void OnMenuButtonClicked (bool on) {
-		// While the menu is open the panel stays enabled, so a tap outside the menu closes it.
+		// While the menu is open the panel stays enabled, so a tap outside the menu closes it. Once
+		// the level is won it stays enabled after closing, so a tap still advances.
 		view.covered = on;
-		view.enabled = on;
+		view.enabled = on || currentGameplayInfo.won;
 	}
 
 	void OnTouched (Vector2 position) {

@@ -101,8 +101,9 @@ static class Game
     }
 
     // Wins the level as a player would: finds turns that make every wire meet a wire (a search
-    // over the tiles' rotations), taps each tile that often, and waits for the win.
-    public static void Solve()
+    // over the tiles' rotations), taps each tile that often, then thenTap if given, and waits for
+    // the win.
+    public static void Solve(string thenTap = null)
     {
         Assert.False(Info.won, "won before a move");
         MapModel map = Map;
@@ -152,6 +153,10 @@ static class Game
             {
                 Tap(Tile(t.position.x, t.position.y).gameObject, 0);
             }
+        }
+        if (thenTap != null)
+        {
+            Tap(thenTap, 0);
         }
         Until(() => Info.won, 600);
     }

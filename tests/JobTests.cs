@@ -97,10 +97,18 @@ public class JobTests
         Game.Press("Next", 1);
         Player.Run(3);
         Assert.Equal(40, Game.Info.currentLevelID);
+        // The larger steps stop at the saved maximum: eleven ones reach 51, then 52, not 53.
+        Game.Save.maxLevelID = 52;
+        for (int i = 0; i < 12; i++)
+        {
+            Game.Tap("Next", 0.1f);
+        }
+        Player.Run(3);
+        Assert.Equal(52, Game.Info.currentLevelID);
 
         Game.Relaunch(() => PreciseLocale.languageOverride = "ar_EG");
         Game.Tap("Next", 3);
-        Assert.Equal(39, Game.Info.currentLevelID);
+        Assert.Equal(51, Game.Info.currentLevelID);
     }
 
     // 5
@@ -119,6 +127,14 @@ public class JobTests
         Assert.False(Game.Interactable("Leaderboards"));
         Assert.True(Game.Ui("Facebook").transform.position.x < 0);
         Assert.Equal(0, Game.Info.currentLevelID);
+
+        // Opened while the winning move plays, the menu closes with a tap once the win has played;
+        // the next tap starts level 1.
+        Game.Solve("MenuButton");
+        Player.Run(3);
+        Game.Tap("TouchPanel", 1);
+        Game.Tap("TouchPanel", 3);
+        Assert.Equal(1, Game.Info.currentLevelID);
 
         Game.Relaunch(() => Android.Device.installedPackages.Add("com.facebook.katana"));
         Game.Tap("MenuButton", 1);

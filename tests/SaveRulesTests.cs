@@ -68,7 +68,7 @@ public class SaveRulesTests
         Assert.Equal((false, 10), (mine.iapWindowSaveData.enabled, mine.iapWindowSaveData.lastIAPWindowShown));
         Assert.Equal(new[] { 1, 2 }, mine.notificationsSaveData.notificationsClicked);
         Assert.Equal(new[] { 100001, 100002 }, mine.specialLevelsSaveData.specialLevelsPlayed);
-        Assert.Equal((7, 2), (mine.rewardedLevelsSaveData.lastRewardedLevelPlayed, mine.rewardedLevelsSaveData.rewardedLevelPlayedTodayCount));
+        Assert.Equal((7, 0), (mine.rewardedLevelsSaveData.lastRewardedLevelPlayed, mine.rewardedLevelsSaveData.rewardedLevelPlayedTodayCount));
         Assert.Equal(new[] { "a", "b" }, mine.deviceInfoSaveData.devicesUsed);
 
         string merged = JsonUtility.ToJson(mine);

@@ -105,9 +105,9 @@ namespace VELREVEL.Audio
             set
             {
                 mSFXEnabled = value;
-                // Keeps master equal to SFX || music: switching off the last channel also switches
-                // master off.
-                mSoundsEnabled = mSFXEnabled || mMusicEnabled;
+                // Switching a channel on switches master on; switching off the last channel also
+                // switches master off, and switching one off never switches master on.
+                mSoundsEnabled = value || (mSoundsEnabled && mMusicEnabled);
                 Refresh();
             }
         }
@@ -121,7 +121,7 @@ namespace VELREVEL.Audio
             set
             {
                 mMusicEnabled = value;
-                mSoundsEnabled = mSFXEnabled || mMusicEnabled;
+                mSoundsEnabled = value || (mSoundsEnabled && mSFXEnabled);
                 Refresh();
             }
         }

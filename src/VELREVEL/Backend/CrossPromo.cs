@@ -195,8 +195,10 @@ namespace VELREVEL.Backend
             if (promoRandomizer.IsEmpty())
             {
                 Debug.Log("[VELREVEL.Backend] No cross promo available at this time");
-                // randomedData keeps its previous value here, so Setup may still act on an earlier
-                // pick.
+                // An earlier pick still pending is no longer allowed: it is dropped with its
+                // downloads, so Setup has nothing to act on.
+                StopAllCoroutines();
+                RejectNewData();
                 return;
             }
 
@@ -215,13 +217,15 @@ namespace VELREVEL.Backend
                 return;
 
             // Skips reloading when the new pick uses the same images as the one in use; the mini
-            // image is ignored when mini is disabled.
+            // image is ignored when mini is disabled. Downloads for an earlier pick are stopped so
+            // their late results cannot land on this one.
             if (dataInUse != null)
             {
                 if (dataInUse.imageURL == randomedData.imageURL)
                 {
                     if ((dataInUse.miniImageURL == randomedData.miniImageURL) || !crossPromoMiniEnabled)
                     {
+                        StopAllCoroutines();
                         return;
                     }
                 }

@@ -57,10 +57,18 @@ namespace VELREVEL.Backend
                     var result = FirebaseRemoteConfig.ActivateFetched();
                     Debug.Log("[VELREVEL.RemoteConfig] ActivateFetched()");
 
-                    // Listeners run only when activation actually applied new values.
+                    // Listeners run only when activation actually applied new values. A listener's
+                    // error is only logged: it is no remote config error.
                     if (result && OnChange != null)
                     {
-                        OnChange();
+                        try
+                        {
+                            OnChange();
+                        }
+                        catch (Exception e)
+                        {
+                            Debug.LogError("[VELREVEL.RemoteConfig] OnChange listener error: " + e.Message);
+                        }
                     }
                 }
                 catch (Exception e)
