@@ -18,7 +18,7 @@ static class Game
     {
         Kit.Fresh();
         string last = dir;
-        dir = again ? dir : Directory.CreateTempSubdirectory("jobs-").FullName;
+        dir = again ? dir : Directory.CreateTempSubdirectory("game-").FullName;
         Application.persistentDataPath = dir;
         before?.Invoke();
         if (!again && last != null)

@@ -4,14 +4,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test per job of DESIGN.md "Jobs", each played from the host's start (see GameDriver.cs).
-public class JobTests
+// Plays the game from the host's start, one part of it per test (see GameDriver.cs).
+public class PlayTests
 {
     static float Angle(Transform t) => 180 - System.Math.Abs(System.Math.Abs(t.localEulerAngles.z % 360) - 180);
 
     static string SpriteOf(string path) => Game.Ui<Image>(path).sprite.name;
 
-    // 1
     [Fact]
     public void StartLoadsTheSaveAndShowsItsLevelReadyToPlay()
     {
@@ -26,7 +25,6 @@ public class JobTests
         Assert.True(Game.Interactable("MenuButton") && Game.Interactable("Restart") && Game.Interactable("Previous"));
     }
 
-    // 2
     [Fact]
     public void ATapTurnsTheTileAndRelightsTheMapByDistance()
     {
@@ -50,7 +48,6 @@ public class JobTests
         Assert.Equal(0, Game.Map.GetTile(3, 0).rotation);
     }
 
-    // 3
     [Fact]
     public void SolvingTheFirstLevelSavesAndReportsItAndATapStartsTheNext()
     {
@@ -73,7 +70,6 @@ public class JobTests
         Assert.Equal("#2", Game.Ui<Text>("LevelNumber").text);
     }
 
-    // 4
     [Fact]
     public void LevelButtonsStepFasterJumpOnLongPressRestartAndMirrorInArabic()
     {
@@ -111,7 +107,6 @@ public class JobTests
         Assert.Equal(51, Game.Info.currentLevelID);
     }
 
-    // 5
     [Fact]
     public void MenuSlidesInItsPanelsAndATapOutsideClosesIt()
     {
@@ -142,7 +137,6 @@ public class JobTests
         Assert.Contains("OpenURL fb://page/", Game.Out);
     }
 
-    // 6
     [Fact]
     public void SoundButtonsPickTheMixerSnapshotAndAreKeptInTheSave()
     {
@@ -162,7 +156,6 @@ public class JobTests
         Assert.Equal("effects_on", SpriteOf("Effects"));
     }
 
-    // 7
     [Fact]
     public void LeaderboardsShowTheErrorOfAFailedSignInOrTheBoardAndTheToggleSignsOut()
     {
@@ -185,7 +178,6 @@ public class JobTests
         Assert.False(Game.Save.autoAuthenticateSocial);
     }
 
-    // 8
     [Fact]
     public void ShareAfterAWinShowsTheLogoTakesAScreenshotAndSharesIt()
     {
@@ -199,7 +191,6 @@ public class JobTests
         Assert.Contains("[Device] share sheet: ", Game.Out);
     }
 
-    // 9
     [Fact]
     public void RateWindowComesOnTheSecondLevelChangeAndTheIAPWindowAfterAnAd()
     {
@@ -231,7 +222,6 @@ public class JobTests
         Assert.Null(Game.Top);
     }
 
-    // 10
     [Fact]
     public void RemoveAdsStaysWhenTheStoreAnswersUnpaid()
     {
@@ -248,7 +238,6 @@ public class JobTests
         Assert.Null(Game.Ui("RemoveAds"));
     }
 
-    // 11
     [Fact]
     public void RewardedBannerAfterAWinPlaysAVideoThenTheRewardedLevel()
     {
@@ -267,7 +256,6 @@ public class JobTests
         Assert.True(Game.Save.GetSpecialLevelPlayed(200001));
     }
 
-    // 12
     [Fact]
     public void NotificationsRemindOfTheSpecialLevelsAndAClickOpensOne()
     {
@@ -286,7 +274,6 @@ public class JobTests
         Assert.Equal(0, Game.Save.maxLevelID);
     }
 
-    // 13
     [Fact]
     public void AHigherCloudSaveFromAnotherDeviceOffersToLoadIt()
     {
@@ -316,7 +303,6 @@ public class JobTests
         }
     }
 
-    // 14
     [Fact]
     public void RemoteConfigIsFetchedEveryTenMinutesAndActivatedAtALevelStart()
     {
@@ -333,7 +319,6 @@ public class JobTests
         Assert.Equal(5, ads.adShowRate);
     }
 
-    // 15
     [Fact]
     public void CrossPromoPicksAWeightedEntryCachesItsImagesAndShowsMiniThenFull()
     {
@@ -350,7 +335,6 @@ public class JobTests
         Assert.True(Game.Save.GetCrossPromoClicked("com.b.one"));
     }
 
-    // 16
     [Fact]
     public void ArabicDeviceGetsArabicLabelsInRightToLeftOrder()
     {
@@ -358,7 +342,6 @@ public class JobTests
         Assert.Equal("!يفاضإ ىوتسم" + System.Environment.NewLine, Game.Ui<Text>("Rewarded/Label").text);
     }
 
-    // 17
     [Fact]
     public void InstallSourceIsSavedAndReportedTenSecondsAfterTheStartOrAtOnceFromFacebook()
     {
@@ -381,7 +364,6 @@ public class JobTests
         Assert.Equal("fb_ads", Game.Save.uaSource);
     }
 
-    // 18
     [Fact]
     public void BackClosesTheMenuThenAsksToQuitAndClosesThatWindow()
     {
@@ -397,7 +379,6 @@ public class JobTests
         Assert.Null(Game.Ui("QuitWindow(Clone)"));
     }
 
-    // 19
     [Fact]
     public void BakedLevelsAreMirroredAndGeneratedOnesSkipBannedSeedsAndAllCanBeWon()
     {
@@ -424,7 +405,6 @@ public class JobTests
 
     static string Layout() => string.Join(" ", Kit.Tiles(Game.Map).Select(t => $"{t.position.x},{t.position.y}{t.tileType}{t.rotation}" + string.Concat(t.connections.Select(c => c.x + ":" + c.y))));
 
-    // 20
     [Fact]
     public void EachLevelHasThePaletteOfItsSeedAndSpecialLevelsTheSpecialOne()
     {
