@@ -44,9 +44,9 @@ public class AnimationCircleContainerView : View
 	{
 		animatedCirclePool = new List<AnimatedCircle>();
 
-		animatedCirclePool.Add(Instantiate<AnimatedCircle>(animatedCirclePrefab, transform));
-		animatedCirclePool.Add(Instantiate<AnimatedCircle>(animatedCirclePrefab, transform));
-		animatedCirclePool.Add(Instantiate<AnimatedCircle>(animatedCirclePrefab, transform));
+		animatedCirclePool.Add(Instantiate(animatedCirclePrefab, transform));
+		animatedCirclePool.Add(Instantiate(animatedCirclePrefab, transform));
+		animatedCirclePool.Add(Instantiate(animatedCirclePrefab, transform));
 	}
 
 	public void SetNewMapViewReference(MapView mapView)
@@ -64,7 +64,7 @@ public class AnimationCircleContainerView : View
 			}
 		}
 
-		AnimatedCircle newCircle = Instantiate<AnimatedCircle>(animatedCirclePrefab, transform);
+		AnimatedCircle newCircle = Instantiate(animatedCirclePrefab, transform);
 
 		animatedCirclePool.Add(newCircle);
 

@@ -30,8 +30,8 @@ public class GPSButtonMediator : ButtonMediator<GPSButtonView>, IPointerClickHan
         }
         // The flipped view state decides whether to sign in or out, and it is stored as
         // autoAuthenticateSocial.
-        view.@on = !view.@on;
-        OnValueChange(view.@on);
+        view.on = !view.on;
+        OnValueChange(view.on);
     }
 
     void OnAuthenticateError()
@@ -83,6 +83,6 @@ public class GPSButtonMediator : ButtonMediator<GPSButtonView>, IPointerClickHan
     /// </summary>
     void Refresh()
     {
-        view.@on = progressSave.autoAuthenticateSocial;
+        view.on = progressSave.autoAuthenticateSocial;
     }
 }

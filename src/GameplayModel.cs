@@ -208,9 +208,9 @@ public class GameplayModel
             }
         }
 
-        foreach (SourceTileModel t1 in mapModel.sourceTiles)
+        foreach (SourceTileModel source in mapModel.sourceTiles)
         {
-            t1.RecursiveEnergize();
+            source.RecursiveEnergize();
         }
     }
 

@@ -83,7 +83,6 @@ public static class GameplayViewUtils
     public static string RotateSpriteCode(string code)
     {
         var connections = new bool[code.Length];
-        int newIndex;
 
         var newCode = string.Empty;
 
@@ -91,8 +90,7 @@ public static class GameplayViewUtils
         {
             if (code[i] == '1')
             {
-                newIndex = (i + 1) % code.Length;
-                connections[newIndex] = true;
+                connections[(i + 1) % code.Length] = true;
             }
         }
 

@@ -31,7 +31,7 @@ public class InvertedLevelNumberMediator : BIMediator<InvertedLevelNumberView>
 
     void InvertColor()
     {
-        // Special levels invert instantly (0 duration), others over one second.
+        // Special levels fade the number out (alpha 0), others show it (alpha 1).
         view.InvertColor(colorConfigProvider.GetForegroundOnColor(), currentGameplayInfo.special ? 0f : 1f);
     }
 

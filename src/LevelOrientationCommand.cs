@@ -20,10 +20,6 @@ public class LevelOrientationCommand : Command
 
     public override void Execute()
     {
-
-        MapModel mapModel = null;
-
-
         // gamesStarted starts at -1 and rises on each currentLevelID set, so the first level shows
         // no ad. Special levels never trigger an ad here.
         if (currentGameplayInfo.gamesStarted > 0 && !currentGameplayInfo.special)
@@ -35,7 +31,7 @@ public class LevelOrientationCommand : Command
         if (levelContainer.HasCustomLevel(currentGameplayInfo.currentLevelID))//custom levels e.g. tutorial or editor levels
         {
             // Custom levels are deserialized synchronously, so the command needs no Retain.
-            mapModel = MapSerializer.Deserialize(levelContainer.GetCustomLevel(currentGameplayInfo.currentLevelID));
+            MapModel mapModel = MapSerializer.Deserialize(levelContainer.GetCustomLevel(currentGameplayInfo.currentLevelID));
             initializeGameplaySignal.Dispatch(mapModel, true);
         }
         else if (levelContainer.HasBakedLevel(currentGameplayInfo.currentLevelID)) //we have a baked level and can instantiate it

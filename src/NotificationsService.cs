@@ -25,7 +25,7 @@ public class NotificationsService : MonoBehaviour
 	/// Set only by a notification click. It keeps the callbacks-check signal from firing when the
 	/// app was opened from a notification.
 	/// </summary>
-	private bool scheduled;
+	private bool notificationClicked;
 
 	private UTNotifications.Manager notificationsManager;
 
@@ -215,11 +215,8 @@ public class NotificationsService : MonoBehaviour
 					return; // Dica: workaround para todas as notificações já agendadas
 				}
 
-				string title = schedulableLevel.level.notificationTitle;
-				string text = schedulableLevel.level.notificationText;
-				// The localized strings replace the raw keys assigned just above.
-				title = LocalizationService.GetLocalization(schedulableLevel.level.notificationTitle);
-				text = LocalizationService.GetLocalization(schedulableLevel.level.notificationText);
+				string title = LocalizationService.GetLocalization(schedulableLevel.level.notificationTitle);
+				string text = LocalizationService.GetLocalization(schedulableLevel.level.notificationText);
 
 				// Incrementamos o número de notificações agendadas, o qual só deve ser limpo no início do próximo mês, e não limpo em alteração de hora do dispositivo.
 				// Isso resolve o problema do jogador, no mesmo momento de abertura, alterar a hora do dispositivo para que notificações sejam re-agendadas.
@@ -248,12 +245,12 @@ public class NotificationsService : MonoBehaviour
 	private bool CheckQuickerScheduleAndMarkLastScheduleForHalfDayNotifications()
 	{
 		// On the first call lastTimeScheduled is DateTime.MinValue, so the result is false.
-		DateTime lastTime = DateTime.Now;
-		if (lastTimeScheduled.Day == lastTime.Day && lastTimeScheduled.Year == lastTime.Year && lastTimeScheduled.Month == lastTime.Month)
+		DateTime now = DateTime.Now;
+		if (lastTimeScheduled.Day == now.Day && lastTimeScheduled.Year == now.Year && lastTimeScheduled.Month == now.Month)
 		{
 			// Only the hour fields are compared, not minutes. For example, 10:59 and 13:00 count
 			// as 3 hours apart.
-			int hoursBetweenLastTimes = Mathf.Abs(lastTime.Hour - lastTimeScheduled.Hour);
+			int hoursBetweenLastTimes = Mathf.Abs(now.Hour - lastTimeScheduled.Hour);
 			if (hoursBetweenLastTimes < parameters.halfNotificationsHourDelay)
 			{
 				lastTimeScheduled = DateTime.Now;
@@ -277,10 +274,8 @@ public class NotificationsService : MonoBehaviour
 				return; // Dica: workaround para todas as notificações já agendadas
 			}
 
-			string title = schedulableLevel.level.notificationTitle;
-			string text = schedulableLevel.level.notificationText;
-			title = LocalizationService.GetLocalization(schedulableLevel.level.notificationTitle);
-			text = LocalizationService.GetLocalization(schedulableLevel.level.notificationText);
+			string title = LocalizationService.GetLocalization(schedulableLevel.level.notificationTitle);
+			string text = LocalizationService.GetLocalization(schedulableLevel.level.notificationText);
 
 			// notificationDays entries are day offsets. For example, 2 becomes 48 hours from now.
 			DateTime time = DateTime.Now.AddHours(parameters.notificationDays[i] * 24);
@@ -349,7 +344,7 @@ public class NotificationsService : MonoBehaviour
 	{
 		yield return 0;
 		yield return 0;
-		if (scheduled == false)
+		if (notificationClicked == false)
 		{
 			// Dispatched two frames after init only if no notification click arrived in that time.
 			callbacksCheckCompletedSignal.Dispatch();
@@ -364,13 +359,11 @@ public class NotificationsService : MonoBehaviour
 		// never reused.
 		playerSave.SetNotificationClicked(id);
 		currentGameplayInfo.ActivateSpecial(id);
-		var analyticsParameterArray = new AnalyticsParameter[]{
+		mainAnalyticsService.ReportEvent("notificationClicked",
 			new AnalyticsParameter("notificationID", id.ToString()),
-			new AnalyticsParameter("notificationTime", time.ToString())
-		};
-		mainAnalyticsService.ReportEvent("notificationClicked", analyticsParameterArray);
+			new AnalyticsParameter("notificationTime", time.ToString()));
 		levelOrientationSignal.Dispatch();
-		scheduled = true;
+		notificationClicked = true;
 	}
 
 	private void OnDestroy()

@@ -352,15 +352,15 @@ public class LocalSaveData : BI.Save.BaseSaveData
     {
         // The argument must be a LocalSaveData; any other type gives null here, and the first
         // field read throws.
-        LocalSaveData typeData = data as LocalSaveData;
+        LocalSaveData localData = data as LocalSaveData;
 
-        sounds = typeData.sounds;
-        sfx = typeData.sfx;
-        music = typeData.music;
-        autoAuthenticateSocial = typeData.autoAuthenticateSocial;
+        sounds = localData.sounds;
+        sfx = localData.sfx;
+        music = localData.music;
+        autoAuthenticateSocial = localData.autoAuthenticateSocial;
 
         // This is a union: clicked bundle IDs are never removed, and each is stored at most once.
-        foreach (string bundleID in typeData.crossPromoClicked)
+        foreach (string bundleID in localData.crossPromoClicked)
         {
             SetCrossPromoClicked(bundleID);
         }
@@ -413,9 +413,9 @@ public class CloudSaveData : BI.Save.BaseSaveData
         bool levelChanged = false;
         // The level is captured before the Max overwrite, because the change check needs the old
         // value.
-        int currentLevelID = maxLevelID;
+        int previousMaxLevelID = maxLevelID;
         maxLevelID = Mathf.Max(maxLevelID, cloudData.maxLevelID);
-        if (cloudData.maxLevelID != 0 && currentLevelID < cloudData.maxLevelID)
+        if (cloudData.maxLevelID != 0 && previousMaxLevelID < cloudData.maxLevelID)
         {
             levelChanged = true;
         }

@@ -142,21 +142,21 @@ public class RewardedLevelsService : MonoBehaviour
 	{
 		get
 		{
-			bool canShowRewardedLevelInternal = false;
+			bool withinDailyLimit = false;
 
 			// Day key is Year*1000 + DayOfYear. DayOfYear never exceeds 366, so keys from
 			// different years never collide. A stored key from another day means the limit has not
 			// started today.
 			if (playerSave.lastRewardedLevelPlayed != (System.DateTime.Now.Year * 1000 + System.DateTime.Now.DayOfYear) || !parameters.dailyLimitEnabled)
 			{
-				canShowRewardedLevelInternal = true;
+				withinDailyLimit = true;
 			}
 			else if(parameters.dailyLimitEnabled && (playerSave.rewardedLevelPlayedTodayCount < parameters.dailyLimit))
 			{
-				canShowRewardedLevelInternal = true;
+				withinDailyLimit = true;
 			}
 
-			return parameters.rewardedLevelsEnabled && availableLevels.Count > 0 && canShowRewardedLevelInternal;
+			return parameters.rewardedLevelsEnabled && availableLevels.Count > 0 && withinDailyLimit;
 		}
 	}
 

@@ -28,9 +28,9 @@ public class TouchPanelMediator : BIMediator<TouchPanelView> {
 		view.Touched += OnTouched;
 	}
 
-	void SimulateScreenshot (bool antiActivation) {
+	void SimulateScreenshot (bool show) {
 		// Only the false case acts; true leaves the panel as it is.
-		if (!antiActivation) {
+		if (!show) {
 			view.SimulateScreenshot ();
 		}
 	}

@@ -14,7 +14,7 @@ public class TryShowAdCommand : Command
     [Inject]
     public GeneralParametersProvider generalParametersProvider { get; set; }
     [Inject]
-    public BI.Ads.IAdService adService { get; set; }
+    public IAdService adService { get; set; }
     [Inject]
     public BI.Analytics.IAnalyticsService analyticsService { get; set; }
     [Inject]

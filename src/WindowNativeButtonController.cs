@@ -14,6 +14,6 @@ public class WindowNativeButtonController : NativeButtonController {
 	}
 
 	[UnityEngine.SerializeField]
-	private BI.Windows.Window window;
+	private Window window;
 
 }

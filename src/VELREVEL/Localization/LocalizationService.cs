@@ -79,7 +79,7 @@ namespace VELREVEL.Localization
 
         public static string GetApplicationLanguage()
         {
-            return LocalizationService.InterpretLanguageString(instance.currentLanguage).first;
+            return InterpretLanguageString(instance.currentLanguage).first;
         }
 
         #endregion
