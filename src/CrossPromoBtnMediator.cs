@@ -15,7 +15,7 @@ public class CrossPromoBtnMediator : ButtonMediator<CrossPromoBtnView>
 
     protected override void OnClick()
     {
-        analyticsService.ReportEvent("crossSellClicked", new AnalyticsParameter("crossSellIMG", view.data.imageURL), new AnalyticsParameter("crossSellBundleID", view.data.bundleID), new AnalyticsParameter("crossSellSource", "full"));
+        analyticsService.ReportEvent(AnalyticsConstants.Event.CROSS_SELL_CLICKED, new AnalyticsParameter(AnalyticsConstants.Parameter.CROSS_SELL_IMG, view.data.imageURL), new AnalyticsParameter(AnalyticsConstants.Parameter.CROSS_SELL_BUNDLE_ID, view.data.bundleID), new AnalyticsParameter(AnalyticsConstants.Parameter.CROSS_SELL_SOURCE, "full"));
         Application.OpenURL(view.data.appURL);
         playerSave.SetCrossPromoClicked(view.data.bundleID);
     }

@@ -51,12 +51,12 @@ public class FacebookButtonMediator : ButtonMediator<FacebookButton>
         if (PackageManagerAsistant.IsAppInstalled("com.facebook.katana"))
         {
             Application.OpenURL("fb://page/1000000000000001");
-            analyticsService.ReportEvent("facebookIconClicked", "facebookOpenMode", "application");
+            analyticsService.ReportEvent(AnalyticsConstants.Event.FACEBOOK_ICON_CLICKED, AnalyticsConstants.Parameter.FACEBOOK_OPEN_MODE, "application");
         }
         else
         {
             Application.OpenURL("https://www.facebook.com/samplestudiopage");
-            analyticsService.ReportEvent("facebookIconClicked", "facebookOpenMode", "browser");
+            analyticsService.ReportEvent(AnalyticsConstants.Event.FACEBOOK_ICON_CLICKED, AnalyticsConstants.Parameter.FACEBOOK_OPEN_MODE, "browser");
         }
     }
 }

@@ -40,7 +40,7 @@ public class GameplayAnimationsCompletedCommand : Command
             socialService.ReportScore(playerSave.maxLevelID, LeaderboardsIDcontainer.LEADERBOARD_ID);
         }
 
-        analyticsService.ReportEvent("gameplayFinished", "currentLevelID", currentGameplayInfo.currentLevelID);
+        analyticsService.ReportEvent(AnalyticsConstants.Event.GAMEPLAY_FINISHED, AnalyticsConstants.Parameter.CURRENT_LEVEL_ID, currentGameplayInfo.currentLevelID);
 
         gameplayWonCompleteSignal.Dispatch();
     }

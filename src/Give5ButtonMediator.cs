@@ -14,7 +14,7 @@ public class Give5ButtonMediator : ButtonMediator<Give5Button>
 
     protected override void OnClick()
     {
-        analyticsService.ReportEvent("rateMessageGive5Clicked");
+        analyticsService.ReportEvent(AnalyticsConstants.Event.RATE_MESSAGE_GIVE5_CLICKED);
         Application.OpenURL("market://details?id=" + Application.identifier);
         playerSave.rateMessageEnabled = false;
     }

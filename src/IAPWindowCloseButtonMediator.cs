@@ -8,7 +8,7 @@ public class IAPWindowCloseButtonMediator : ButtonMediator<IAPWindowCloseButton>
 	protected override void OnClick()
 	{
 		// Reported before closing, so the origin is read while the window is still open.
-		analyticsService.ReportEvent("iapWindowClosed", "iapWindowOrigin", view.origin);
+		analyticsService.ReportEvent(AnalyticsConstants.Event.IAP_WINDOW_CLOSED, AnalyticsConstants.Parameter.IAP_WINDOW_ORIGIN, view.origin);
 		view.Close();
 	}
 }

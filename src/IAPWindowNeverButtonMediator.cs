@@ -13,6 +13,6 @@ public class IAPWindowNeverButtonMediator : ButtonMediator<IAPWindowNeverButton>
     {
         // Turns the purchase window off for good; this handler does not close the window.
         playerSave.iapWindowEnabled = false;
-        analyticsService.ReportEvent("iapWindowNeverClicked", "iapWindowOrigin", view.origin);
+        analyticsService.ReportEvent(AnalyticsConstants.Event.IAP_WINDOW_NEVER_CLICKED, AnalyticsConstants.Parameter.IAP_WINDOW_ORIGIN, view.origin);
     }
 }

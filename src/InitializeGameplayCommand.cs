@@ -38,7 +38,7 @@ public class InitializeGameplayCommand : Command
         colorConfigProvider.Initialize(currentGameplayInfo.currentLevelID); //set correct colors for this level's difficulty
 
         //ANALYTICS REPORTING
-        analyticsService.ReportEvent("gameplayStarted", "currentLevelID", currentGameplayInfo.currentLevelID);
+        analyticsService.ReportEvent(AnalyticsConstants.Event.GAMEPLAY_STARTED, AnalyticsConstants.Parameter.CURRENT_LEVEL_ID, currentGameplayInfo.currentLevelID);
 
         // Gameplay loads in Single mode, which replaces the open scenes, and GameplayUI is then
         // added on top. If Gameplay is already active, only startGameplaySignal fires.

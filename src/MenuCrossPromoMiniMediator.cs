@@ -31,7 +31,7 @@ public class MenuCrossPromoMiniMediator : ButtonMediator<MenuCrossPromoMiniView>
                 view.Show(crossPromoModel.data.miniSprite);
                 // These parameters match the click event so shown and clicked counts can be paired
                 // by image and bundle.
-                analyticsService.ReportEvent("crossSellShown", new AnalyticsParameter("crossSellIMG", crossPromoModel.data.miniImageURL), new AnalyticsParameter("crossSellBundleID", crossPromoModel.data.bundleID), new AnalyticsParameter("crossSellSource", "mini"));
+                analyticsService.ReportEvent(AnalyticsConstants.Event.CROSS_SELL_SHOWN, new AnalyticsParameter(AnalyticsConstants.Parameter.CROSS_SELL_IMG, crossPromoModel.data.miniImageURL), new AnalyticsParameter(AnalyticsConstants.Parameter.CROSS_SELL_BUNDLE_ID, crossPromoModel.data.bundleID), new AnalyticsParameter(AnalyticsConstants.Parameter.CROSS_SELL_SOURCE, "mini"));
             }
         }
         else
@@ -47,7 +47,7 @@ public class MenuCrossPromoMiniMediator : ButtonMediator<MenuCrossPromoMiniView>
 
     protected override void OnClick()
     {
-        analyticsService.ReportEvent("crossSellClicked", new AnalyticsParameter("crossSellIMG", crossPromoModel.data.miniImageURL), new AnalyticsParameter("crossSellBundleID", crossPromoModel.data.bundleID), new AnalyticsParameter("crossSellSource", "mini"));
+        analyticsService.ReportEvent(AnalyticsConstants.Event.CROSS_SELL_CLICKED, new AnalyticsParameter(AnalyticsConstants.Parameter.CROSS_SELL_IMG, crossPromoModel.data.miniImageURL), new AnalyticsParameter(AnalyticsConstants.Parameter.CROSS_SELL_BUNDLE_ID, crossPromoModel.data.bundleID), new AnalyticsParameter(AnalyticsConstants.Parameter.CROSS_SELL_SOURCE, "mini"));
         Application.OpenURL(crossPromoModel.data.appURL);
         // The clicked bundle is stored after the store page opens.
         playerSave.SetCrossPromoClicked(crossPromoModel.data.bundleID);

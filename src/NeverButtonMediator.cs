@@ -13,6 +13,6 @@ public class NeverButtonMediator : ButtonMediator<NeverButton>
 	{
 		// Turns off the rating prompt for good.
 		playerSave.rateMessageEnabled = false;
-		analyticsService.ReportEvent("rateMessageNeverClicked");
+		analyticsService.ReportEvent(AnalyticsConstants.Event.RATE_MESSAGE_NEVER_CLICKED);
 	}
 }

@@ -12,6 +12,6 @@ public class NotNowButtonMediator : ButtonMediator<NotNowButton>
 	protected override void OnClick()
 	{
 		// Only reports the click; the prompt setting stays as it is.
-		analyticsService.ReportEvent("rateMessageNowNowClicked");
+		analyticsService.ReportEvent(AnalyticsConstants.Event.RATE_MESSAGE_NOTNOW_CLICKED);
 	}
 }

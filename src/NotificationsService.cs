@@ -359,9 +359,9 @@ public class NotificationsService : MonoBehaviour
 		// never reused.
 		playerSave.SetNotificationClicked(id);
 		currentGameplayInfo.ActivateSpecial(id);
-		mainAnalyticsService.ReportEvent("notificationClicked",
-			new AnalyticsParameter("notificationID", id.ToString()),
-			new AnalyticsParameter("notificationTime", time.ToString()));
+		mainAnalyticsService.ReportEvent(AnalyticsConstants.Event.NOTIFICATION_CLICKED,
+			new AnalyticsParameter(AnalyticsConstants.Parameter.NOTIFICATION_LEVEL_ID, id.ToString()),
+			new AnalyticsParameter(AnalyticsConstants.Parameter.NOTIFICATION_TIME, time.ToString()));
 		levelOrientationSignal.Dispatch();
 		notificationClicked = true;
 	}

@@ -162,7 +162,7 @@ public class RewardedLevelsService : MonoBehaviour
 
 	public void HandleRewardedLevelBannerShown()
 	{
-		mainAnalyticsService.ReportEvent("rewardedLevelBannerShown");
+		mainAnalyticsService.ReportEvent(AnalyticsConstants.Event.REWARDED_LEVEL_BANNER_SHOWN);
 		// Showing the banner counts toward today's total, the same as playing a level.
 		MarkLastRewardedLevelPlayed();
 		// Cooldowns restart only while more rewarded levels are still allowed today.
@@ -179,13 +179,13 @@ public class RewardedLevelsService : MonoBehaviour
 		bool success = mainAdService.ShowRewardedVideo();
 		if (success == true)
 		{
-			mainAnalyticsService.ReportEvent("rewardedVideoShown");
+			mainAnalyticsService.ReportEvent(AnalyticsConstants.Event.REWARDED_VIDEO_SHOWN);
 		}
 	}
 
 	private void OnRewardedVideoFinished()
 	{
-		mainAnalyticsService.ReportEvent("rewardedVideoCompleted");
+		mainAnalyticsService.ReportEvent(AnalyticsConstants.Event.REWARDED_VIDEO_COMPLETED);
 		// Playing is deferred one frame instead of running inside the ad service callback.
 		StartCoroutine(WaitAndPlayeRewardedLevelInternal());
 	}
@@ -224,7 +224,7 @@ public class RewardedLevelsService : MonoBehaviour
 		currentGameplayInfo.ActivateSpecial(level.id);
 		levelOrientationSignal.Dispatch();
 
-		mainAnalyticsService.ReportEvent("rewardedLevelPlayed", "rewardedLevelID", level.id.ToString());
+		mainAnalyticsService.ReportEvent(AnalyticsConstants.Event.REWARDED_LEVEL_PLAYED, AnalyticsConstants.Parameter.REWARDED_LEVEL_ID, level.id.ToString());
 
 		MarkLastRewardedLevelPlayed();
 

@@ -38,7 +38,7 @@ public class ShareButtonMediator : ButtonMediator<ShareButton>
     {
         soundService.PlayCameraShutter();
         StartCoroutine(Share());
-        analyticsService.ReportEvent("shareClicked");
+        analyticsService.ReportEvent(AnalyticsConstants.Event.SHARE_CLICKED);
     }
 
     /// <summary>

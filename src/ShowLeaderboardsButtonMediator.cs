@@ -24,7 +24,7 @@ public class ShowLeaderboardsButtonMediator : ButtonMediator<ShowLeaderboardsBut
     protected override void OnClick()
     {
         base.OnClick();
-        analyticsService.ReportEvent("leaderboardsAnalyticsClicked");
+        analyticsService.ReportEvent(AnalyticsConstants.Event.LEADERBOARDS_BUTTON_CLICKED);
 
         if (!attached)
         {

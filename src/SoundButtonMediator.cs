@@ -36,7 +36,7 @@ public class SoundButtonMediator : ButtonMediator<SoundButtonView>
         playerSave.soundsEnabled = soundManager.soundsEnabled;
         playerSave.sfxEnabled = soundManager.sfxEnabled;
         playerSave.musicEnabled = soundManager.musicEnabled;
-        analyticsService.ReportEvent("soundModeChanged", "soundMode", view.mode + (value ? "On" : "Off"));
+        analyticsService.ReportEvent("soundModeChanged", AnalyticsConstants.Parameter.SOUND_MODE, view.mode + (value ? "On" : "Off"));
         Refresh();
     }
 

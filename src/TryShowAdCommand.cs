@@ -30,9 +30,9 @@ public class TryShowAdCommand : Command
 
     public override void Execute()
     {
-        analyticsService.ReportEvent("tryShowAD",
-            new BI.Analytics.AnalyticsParameter("isOnline", (Application.internetReachability != NetworkReachability.NotReachable).ToString()),
-            new BI.Analytics.AnalyticsParameter("showAdSource", focussRegainedSource ? "focuss":"normal"));
+        analyticsService.ReportEvent(AnalyticsConstants.Event.TRY_SHOW_AD,
+            new BI.Analytics.AnalyticsParameter(AnalyticsConstants.Parameter.IS_ONLINE, (Application.internetReachability != NetworkReachability.NotReachable).ToString()),
+            new BI.Analytics.AnalyticsParameter(AnalyticsConstants.Parameter.SHOW_AD_SOURCE, focussRegainedSource ? "focuss":"normal"));
         if (playerSave.maxLevelID >= generalParametersProvider.parameters.adFreeLevelNumber)
         {
             if (!focussRegainedSource)
@@ -45,7 +45,7 @@ public class TryShowAdCommand : Command
                     {
                         playerSave.lastRateMessageShown = DateTime.Now.Year * 1000 + DateTime.Now.DayOfYear;
                         windowFactory.CreateRateMessageWindow().Show();
-                        analyticsService.ReportEvent("rateMessageShown");
+                        analyticsService.ReportEvent(AnalyticsConstants.Event.RATE_MESSAGE_SHOWN);
                         // Returning here skips the interstitial for this call.
                         return; //don't wanna spam the user
                     }
@@ -56,7 +56,7 @@ public class TryShowAdCommand : Command
             {
                 if (adService.ShowAd())
                 {
-                    analyticsService.ReportEvent("interstitialShown");
+                    analyticsService.ReportEvent(AnalyticsConstants.Event.INTERSTITIAL_SHOWN);
 
                     if (playerSave.iapWindowEnabled)
                     {
@@ -80,7 +80,7 @@ public class TryShowAdCommand : Command
     {
         // Unsubscribe first so a later ad close does not open another IAP window.
         adService.OnAdClose -= OnAdClosed;
-        analyticsService.ReportEvent("iapWindowShown", "iapWindowOrigin", "auto");
+        analyticsService.ReportEvent(AnalyticsConstants.Event.IAP_WINDOW_SHOWN, AnalyticsConstants.Parameter.IAP_WINDOW_ORIGIN, "auto");
 
         windowFactory.CreateIAPWindow("auto").Show();
         Release();//unlock command

@@ -20,7 +20,7 @@ public class TryShowCrossPromoCommand : Command
         if (crossPromoModel.isReady)
         {
             windowFactory.CreateCrossPromoWindow(crossPromoModel.data).Show();
-            analyticsService.ReportEvent("crossSellShown", new AnalyticsParameter("crossSellIMG", crossPromoModel.data.imageURL), new AnalyticsParameter("crossSellBundleID", crossPromoModel.data.bundleID), new AnalyticsParameter("crossSellSource", "full"));
+            analyticsService.ReportEvent(AnalyticsConstants.Event.CROSS_SELL_SHOWN, new AnalyticsParameter(AnalyticsConstants.Parameter.CROSS_SELL_IMG, crossPromoModel.data.imageURL), new AnalyticsParameter(AnalyticsConstants.Parameter.CROSS_SELL_BUNDLE_ID, crossPromoModel.data.bundleID), new AnalyticsParameter(AnalyticsConstants.Parameter.CROSS_SELL_SOURCE, "full"));
         }
     }
 }

@@ -48,7 +48,7 @@ namespace VELREVEL.DynamicLinks
             origin = URLUtils.GetQueryValue(receivedDynamicLinkEventArgs.ReceivedDynamicLink.Url.Query, "origin");
 
             Debug.Log("[VELREVEL.DynamicLinks] Application run from following origin: " + origin);
-            analyticsService.ReportEvent("deepLinkSourceOpen", "deepLinkOrigin", origin);
+            analyticsService.ReportEvent(AnalyticsConstants.Event.DEEP_LINK_SOURCE_OPEN, AnalyticsConstants.Parameter.DEEP_LINK_ORIGIN, origin);
         }
 
         /// <summary>
@@ -61,14 +61,14 @@ namespace VELREVEL.DynamicLinks
             // The first stored origin wins; later launches re-report the saved value.
             if (playerSave.uaSource == string.Empty)
             {
-                analyticsService.SetUserProperty("UASource", origin);
-                analyticsService.ReportEvent("uaSourceSet", "deepLinkOrigin", origin);
+                analyticsService.SetUserProperty(AnalyticsConstants.UserProperty.UA_SOURCE, origin);
+                analyticsService.ReportEvent(AnalyticsConstants.Event.UA_SOURCE_SET, AnalyticsConstants.Parameter.DEEP_LINK_ORIGIN, origin);
                 playerSave.uaSource = origin;
                 Debug.Log("[VELREVEL.DynamicLinks] UA origin set to: " + origin);
             } else
             {
-                analyticsService.SetUserProperty("UASource", playerSave.uaSource);
-                analyticsService.ReportEvent("uaSourceSet", "deepLinkOrigin", playerSave.uaSource);
+                analyticsService.SetUserProperty(AnalyticsConstants.UserProperty.UA_SOURCE, playerSave.uaSource);
+                analyticsService.ReportEvent(AnalyticsConstants.Event.UA_SOURCE_SET, AnalyticsConstants.Parameter.DEEP_LINK_ORIGIN, playerSave.uaSource);
                 Debug.Log("[VELREVEL.DynamicLinks] UA Origin set from save to: " + playerSave.uaSource);
             }
         }

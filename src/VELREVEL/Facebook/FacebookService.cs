@@ -56,7 +56,7 @@ namespace VELREVEL.Facebook
                 string origin = URLUtils.GetQueryValue(result.TargetUrl, "origin");
 
                 Debug.Log("[VELREVEL.FacebookService] Application run from following origin: " + origin);
-                analyticsService.ReportEvent("deepLinkSourceOpen", "deepLinkOrigin", origin);
+                analyticsService.ReportEvent(AnalyticsConstants.Event.DEEP_LINK_SOURCE_OPEN, AnalyticsConstants.Parameter.DEEP_LINK_ORIGIN, origin);
 
                 // Does not overwrite an origin already stored, for example by the dynamic links
                 // handler.
